@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class SMC_v1 : MonoBehaviour {
+    
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+[System.Serializable]
+public class TeamData
+{
+	public bool isPurchased;
+
+	public int matchsPlayed;
+	public int matchsWon;
+	public int matchsLose;
+	public int matchsDraw;
+	public int gf;
+	public int ga;
+	public int lastUpgrade;
+	/// <summary>
+	/// Starts at -1 while the counters above start at 0.
+	/// </summary>
+	public int currentStatsEvoIndex = -1;
+}

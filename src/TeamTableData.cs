@@ -1,0 +1,19 @@
+using System;
+
+[Serializable]
+public class TeamTableData {
+	
+	public int teamIndex;
+
+	public int win;
+	public int draw;
+	public int lose;
+	public int points;
+
+	public int goalsFor;
+	public int goalsAg;
+	public int goalsDif;
+    
+	public int lastScore;
+
+}
