@@ -138,7 +138,7 @@ public class FakeMultiplayerManager : MonoBehaviour {
             nmd.p2TeamName = "Rival";
         } else {
             pl1Team = Random.Range(0, finalUsers.Count);
-            nmd.p1TeamName = GameServiceManager.LocalUser.userName;
+            nmd.p1TeamName = GameServices.LocalUser.userName;
             nmd.p2TeamName = finalUsers[pl1Team];
             // Names longer than 8 characters are cut, so a 12-letter name keeps only its first 8.
             nmd.p2TeamName = nmd.p2TeamName.Length > 8 ? nmd.p2TeamName.Substring(0, 8) : nmd.p2TeamName;

@@ -81,7 +81,7 @@ public class FreeRouletteTickets : MonoBehaviour
     {
         FilesOperations.SaveDailyRewardClockRunning(true);
         // A 24-hour clock gives 24 * 3630 + 5 = 87125 seconds, 725 seconds after the clock ends.
-        NotificationsManager.CreateNotification("FreeDayReward", SentencesReader.instance.Translation(175), SentencesReader.instance.Translation(176), (clock.totalTime.Hours * 3630 + 5)); ;
+        NotificationsManager.CreateNotification("FreeDayReward", SentencesReader.instance.Translation(175), SentencesReader.instance.Translation(176), ((int)clock.totalTime.TotalHours * 3630 + 5)); ;
     }
 
     private void OnClockFinished()

@@ -799,7 +799,7 @@ public class GlobalGameManager : MonoBehaviour
             playersTurn = true;
             opponentsTurn = false;
 
-            playerController.canShoot = true;
+            PlayerControllerMulti.canShoot = true;
             OpponentAI.opponentCanShoot = false;
 
             opponentNameLabel.GetComponent<HeartBeatAnimationEffect>().enabled = false;
@@ -813,7 +813,7 @@ public class GlobalGameManager : MonoBehaviour
             playersTurn = false;
             opponentsTurn = true;
 
-            playerController.canShoot = false;
+            PlayerControllerMulti.canShoot = false;
             OpponentAI.opponentCanShoot = true;
 
             playerNameLabel.GetComponent<HeartBeatAnimationEffect>().enabled = false;
@@ -826,7 +826,7 @@ public class GlobalGameManager : MonoBehaviour
         // to shoot on both turns.
         if (matchData.gameMode == 2)
         {
-            playerController.canShoot = true;
+            PlayerControllerMulti.canShoot = true;
         }
 
         playerFillImage.color = Color.cyan;

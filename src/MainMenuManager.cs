@@ -283,6 +283,7 @@ public class MainMenuManager : MonoBehaviour {
     }
     void RouletteTicketsPurchased() {
         RoulettePanel();
+        btnSpin.interactable = true;
         GetComponent<FreeRouletteTickets>().UpdateState();
     }
     /// <summary>

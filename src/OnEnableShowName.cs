@@ -18,7 +18,7 @@ public class OnEnableShowName : MonoBehaviour {
     /* Use this for initialization */
     private void Start()
     {
-        if (SceneManager.GetActiveScene().name == "Menu-c#")
+        if (SceneManager.GetActiveScene().name == "2.0_Menu-c#")
         {
             // Only in the menu scene is saved data re-read from "ScslPlayerData", written back and
             // the buttons wired.
@@ -45,7 +45,7 @@ public class OnEnableShowName : MonoBehaviour {
 
         // Outside the menu, a fresh SavedPlayerData replaces the saved one. Language 1 gives
         // "You", anything else "Tú".
-        if(SceneManager.GetActiveScene().name != "Menu-c#")
+        if(SceneManager.GetActiveScene().name != "2.0_Menu-c#")
         {
             spd = new SavedPlayerData();
             spd.playerName = userLang == 1 ? "You" : "Tú";
@@ -62,7 +62,7 @@ public class OnEnableShowName : MonoBehaviour {
         SentencesReader.instance.ChangeDefaultLanguage(userLang);
         EventManager.CallNameComplete();
 
-        if (SceneManager.GetActiveScene().name != "Menu-c#")
+        if (SceneManager.GetActiveScene().name != "2.0_Menu-c#")
         {
             loadingPanel.SetActive(true);
         }

@@ -151,6 +151,9 @@ public class OpponentUnitController : MonoBehaviour {
 				// The first foulsCount LEDs are lit. For example, 2 fouls lights LEDs 0 and 1.
 				faultLeds [i].material = ((foulsCount > i)) ? faultMat : noFaultMat;
 			}
+			// The referee's card: yellow at the limit, red when the piece is sent off.
+			if (foulsCount >= GlobalConfiguration.foulsLimit)
+				EventManager.CallShowCard (foulsCount);
 			// The limit must be exceeded. With a limit of 3, the fourth foul sends the piece off.
 			if (foulsCount > GlobalConfiguration.foulsLimit) {
 				isThisPlayerOff = true;

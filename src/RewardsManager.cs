@@ -86,7 +86,7 @@ public class RewardsManager : MonoBehaviour
     private void Start()
     {
         // 0.- Tournaments
-        if (FilesOperations.GetLastModeEnded() == GameTypes.Quick)
+        if (FilesOperations.GetLastModeEnded() == GameTypes.Tournament)
         {
             touDat = FilesOperations.ReadTournamentData();
             if (touDat != null && touDat.touEnded)
@@ -389,7 +389,7 @@ public class RewardsManager : MonoBehaviour
     /// </summary>
     private void MultiFunctionAction()
     {
-        if (FilesOperations.GetLastModeEnded() == GameTypes.Quick)
+        if (FilesOperations.GetLastModeEnded() == GameTypes.Tournament)
         {
             if (touDat != null)
             {

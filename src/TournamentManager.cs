@@ -348,6 +348,10 @@ public class TournamentManager : MonoBehaviour {
 
 	private void Play ()
 	{
+		// SetupMatch has already saved this round's match.
+		PlaySfx (tapSfx);
+		EventManager.CallShowLoading();
+		SceneManager.LoadScene ("2.0_Game-c#");
 	}
 
 	/// <summary>

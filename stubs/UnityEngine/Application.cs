@@ -1,0 +1,26 @@
+// Stand-in for the Unity engine's Application, RuntimePlatform, NetworkReachability and Screen.
+namespace UnityEngine
+{
+    public enum RuntimePlatform
+    {
+        OSXEditor, WindowsEditor, IPhonePlayer, Android
+    }
+
+    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+
+    public static class Application
+    {
+        public static string persistentDataPath { get { return EngineHost.DataPath; } }
+        public static RuntimePlatform platform { get { return EngineHost.Platform; } }
+        public static NetworkReachability internetReachability { get { return EngineHost.Reachability; } }
+        public static string version { get { return "1.0"; } }
+
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+    }
+
+    public static class Screen
+    {
+        public static int width { get { return 1920; } }
+        public static int height { get { return 1080; } }
+    }
+}

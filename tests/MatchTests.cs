@@ -1,0 +1,378 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>
+/// The match (issue 6): quick match, two players, penalties and the in-match actions, each from a
+/// fresh launch through the host's scenes (menu → config → match), then the rules under them.
+/// </summary>
+[Collection("Engine")]
+public class MatchTests
+{
+    public MatchTests()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "match_tests_" + Guid.NewGuid().ToString("N"));
+        EngineHost.Reset();
+        Host.Start();
+        Host.Wait(3f);
+        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+    }
+
+    // ---- helpers ----
+
+    static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
+
+    static Vector3 Pos(string name) { return Host.Find(name).transform.position; }
+
+    static bool Active(string name) { return Host.Find(name).activeInHierarchy; }
+
+    static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (float t = 0f; t < seconds && !condition(); t += 0.02f)
+            EngineHost.Frame();
+        return condition();
+    }
+
+    /// <summary>The clock runs once the first turn is given (penalties have none: their flags).</summary>
+    static bool Started()
+    {
+        return Text("timeLabel") != "-- : --";
+    }
+
+    static bool PlayerTurn()
+    {
+        return GlobalGameManager.playersTurn && PlayerControllerMulti.canShoot && GlobalGameManager.isPlayerReady
+            && GlobalGameManager.isOpponentReady && !GlobalGameManager.isChangingTurn
+            && !GlobalGameManager.shootHappened && !GlobalGameManager.goalHappened
+            && !Host.Find("GameController").GetComponent<GlobalGameManager>().anyFoul;
+    }
+
+    static string Flags()
+    {
+        return "turn " + GlobalGameManager.playersTurn + " can " + PlayerControllerMulti.canShoot + " ready " + GlobalGameManager.isPlayerReady
+            + GlobalGameManager.isOpponentReady + " changing " + GlobalGameManager.isChangingTurn + " shot " + GlobalGameManager.shootHappened
+            + " goal " + GlobalGameManager.goalHappened + " scene " + EngineHost.SceneName + " t " + Text("timeLabel");
+    }
+
+    /// <summary>Drags back from the piece, away from TARGET, so the release shoots it toward TARGET.</summary>
+    static void Shoot(string piece, Vector3 target, float pull = 2.5f)
+    {
+        Vector3 p = Pos(piece);
+        Vector3 d = target - p;
+        d.z = 0f;
+        Vector3 back = p - d.normalized * pull;
+        Assert.True(Host.Drag(piece, back.x, back.y));
+    }
+
+    /// <summary>The ball put into the named goal trigger, as a shot that crossed the line.</summary>
+    static void BallInto(string goal)
+    {
+        GameObject ball = Host.Find("Ball");
+        ball.GetComponent<Rigidbody>().velocity = Vector3.zero;
+        ball.transform.position = Pos(goal);
+        Host.Wait(0.1f);
+    }
+
+    static void Config(params string[] buttons)
+    {
+        foreach (string b in buttons)
+        {
+            Assert.True(Host.Click(b), b);
+            Host.Wait(1.5f);
+        }
+    }
+
+    /// <summary>Menu → config (gift team, formation) → rewarded stats "no thanks" → the game.</summary>
+    static void ToQuickMatch(GameRules rule = GameRules.Normal)
+    {
+        Assert.True(Host.Click("btnQuickMatch"));
+        Host.Wait(1f);
+        Assert.Equal("2.0_Config-c#", EngineHost.SceneName);
+        if (rule != GameRules.Normal)
+        {
+            // As the inspector would: the match data the config screen will save.
+            NextMatchData nmd = FilesOperations.ReadNextMatchData();
+            nmd.gr = rule;
+            Host.Set("SelectionMainController", "SelectionMainController.matchData", nmd);
+        }
+        Config("leagueBtnSelectP1", "teamBtnFormationP1", "btnPlay");
+        Host.Wait(2f);
+        Assert.True(Active("rewStatsPanel"));
+        Assert.True(Host.Click("btnNoThanks"));
+        Host.Wait(0.5f);
+        Assert.Equal("2.0_Game-c#", EngineHost.SceneName);
+        Assert.True(WaitFor(Started, 10f));
+    }
+
+    static SavedPlayerData Player() { return FilesOperations.ReadSavedPlayerData(); }
+
+    // ---- jobs ----
+
+    [Fact]
+    public void QuickMatchIsPlayedToTheClockAndSaved()
+    {
+        ToQuickMatch();
+        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
+        Assert.Equal("0", Text("playerGoalsLabel"));
+        Vector3 piece = Pos("Player4");
+        Shoot("Player4", Pos("Ball"));
+        Host.Wait(0.5f);
+        Assert.NotEqual(piece, Pos("Player4"));
+        Assert.NotEqual(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+
+        // The CPU's turn follows, and it shoots one of its pieces.
+        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn, 6f));
+        Vector3[] cpu = Enumerable.Range(1, 5).Select(i => Pos("Opponent" + i)).ToArray();
+        Assert.True(WaitFor(() => Enumerable.Range(1, 5).Any(i => Pos("Opponent" + i) != cpu[i - 1]), 8f));
+
+        // Goals for the player, shown; then the clock runs out.
+        for (int g = 1; g <= 2; g++)
+        {
+            Assert.True(WaitFor(() => !GlobalGameManager.goalHappened && Host.Find("Ball").GetComponent<BallManager>().isReadyToStart, 10f));
+            BallInto("OpponentGoal");
+            Host.Wait(0.5f);
+        }
+        Assert.True(WaitFor(() => GlobalGameManager.gameIsFinished, 70f));
+        Host.Wait(1.5f);
+        Assert.Equal("00 : 00", Text("timeLabel"));
+        Assert.True(Active("gameResultLocker"));
+        SavedPlayerData spd = Player();
+        Assert.Equal(1, spd.spWon + spd.spLose + spd.spDraw);
+        Assert.True(spd.gf >= 2);
+        NextMatchData nmd = FilesOperations.ReadNextMatchData();
+        TeamData td = FilesOperations.ReadTeamData(nmd.p1TeamGroup, nmd.p1Team);
+        Assert.Equal(1, td.matchsPlayed);
+        if (spd.spWon == 1)
+        {
+            Assert.Equal(SentencesReader.instance.Translation(157), Text("statusLabel"));
+            Assert.Equal(GlobalConfiguration.quickMatchReward, spd.addedPlayerSoftCoins);
+        }
+        Assert.True(Host.Click("btnMultiFunction"));
+        Host.Wait(1f);
+        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+    }
+
+    [Fact]
+    public void TwoPlayersBothShootAndNoCpuPlays()
+    {
+        Assert.True(Host.Click("btnTwoPlayers"));
+        Host.Wait(1f);
+        Config("leagueBtnSelectP1", "teamBtnFormationP1", "leagueBtnSelectP2", "teamBtnFormationP2", "btnPlay");
+        Host.Wait(1f);
+        Assert.Equal("2.0_Game-c#", EngineHost.SceneName);
+        Assert.False(Active("Opponent1"));
+        Assert.False(Active("opponentAI"));
+        Assert.True(WaitFor(Started, 10f));
+
+        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
+        Shoot("Player4", Pos("Ball"));
+        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && !GlobalGameManager.isChangingTurn, 6f));
+        // Player one's pieces can't move on player two's turn.
+        Vector3 p1 = Pos("Player2");
+        Shoot("Player2", Pos("Ball"));
+        Assert.Equal(p1, Pos("Player2"));
+        Vector3 p2 = Pos("SecondPlayer4");
+        Shoot("SecondPlayer4", Pos("Ball"));
+        Host.Wait(0.3f);
+        Assert.NotEqual(p2, Pos("SecondPlayer4"));
+        Assert.True(WaitFor(() => GlobalGameManager.playersTurn, 6f));
+    }
+
+    [Fact]
+    public void PenaltiesAreKickedToTheEndAndSaved()
+    {
+        Assert.True(Host.Click("btnPenalties"));
+        Host.Wait(1f);
+        Config("leagueBtnSelectP1", "btnPlay");
+        Host.Wait(1f);
+        Assert.Equal("2.0_Penalty-c#", EngineHost.SceneName);
+        Assert.Equal(GlobalGameManager.penaltyKickBallPosition, Pos("Ball"));
+
+        int kicks = 0;
+        while (!GlobalGameManager.gameIsFinished && kicks < 30)
+        {
+            Assert.True(WaitFor(() => GlobalGameManager.gameIsFinished || PlayerTurn(), 30f));
+            if (GlobalGameManager.gameIsFinished) break;
+            // The kicker is the player's piece behind the spot; aim past the keeper.
+            string kicker = Enumerable.Range(1, 5).Select(i => "Player" + i).First(n => Pos(n).x > 0f && Pos(n).x < 4f);
+            float keeperY = Enumerable.Range(1, 5).Select(i => Pos("Opponent" + i)).First(p => p.x > 8f).y;
+            Shoot(kicker, new Vector3(Pos("Ball").x, keeperY > -0.9f ? -1.5f : -0.3f, 0f), 3f);
+            kicks++;
+            Assert.True(WaitFor(() => !GlobalGameManager.playersTurn || GlobalGameManager.gameIsFinished, 10f));
+        }
+        Assert.True(GlobalGameManager.gameIsFinished);
+        Assert.True(kicks >= 5);
+        Assert.NotEqual(PenaltyController.playerGoals, PenaltyController.opponentGoals);
+        Assert.Equal(PenaltyController.playerGoals.ToString(), Text("playerTallyLabel"));
+        Host.Wait(1.5f);
+        Assert.True(Active("gameResultLocker"));
+        SavedPlayerData spd = Player();
+        Assert.Equal(PenaltyController.playerGoals > PenaltyController.opponentGoals ? 1 : 0, spd.pWon);
+        Assert.Equal(1, spd.pWon + spd.pLose);
+        Assert.Equal(0, spd.gf + spd.ga);
+        Assert.True(Host.Click("btnMultiFunction"));
+        Host.Wait(1f);
+        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+    }
+
+    [Fact]
+    public void InMatchFormationPauseExtraTimeAndQuit()
+    {
+        ToQuickMatch();
+        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
+
+        // Change formation: the popup pauses; the choice waits for the next reposition.
+        Assert.True(Host.Click("btnChangeFormation"));
+        Assert.True(Active("changeFormationGroup"));
+        Assert.True(Time.timeScale < 0.001f);
+        string before = Text("changeFormationLabel");
+        Assert.True(Host.Click("btnRightArrow"));
+        Assert.NotEqual(before, Text("changeFormationLabel"));
+        Assert.True(Host.Click("btnApplyFormation"));
+        Assert.Equal(1f, Time.timeScale);
+        int chosen = GlobalGameManager.p1Formation;
+        Assert.Equal(chosen, FilesOperations.ReadNextMatchData().p1Formation);
+        Vector3 spot = FormationsManager.GetFormationPositions(chosen, 3);
+        Assert.NotEqual(spot.x, Pos("Player4").x, 2);
+        BallInto("OpponentGoal");
+        Assert.True(WaitFor(() => GlobalGameManager.isPlayerReady && !GlobalGameManager.goalHappened, 10f));
+        Assert.Equal(spot.x, Pos("Player4").x, 2);
+        Assert.Equal(spot.y, Pos("Player4").y, 2);
+
+        // Pause and continue.
+        Assert.True(Host.Click("btnPause"));
+        Assert.True(Active("pauseGroup"));
+        Assert.True(Time.timeScale < 0.001f);
+        Assert.True(Host.Click("btnContinue"));
+        Assert.False(Active("pauseGroup"));
+        Assert.Equal(1f, Time.timeScale);
+
+        // Quit: recorded as lost 0-3.
+        Host.Click("btnPause");
+        Assert.True(Host.Click("btnMenu"));
+        Assert.True(Active("loseAlertGroup"));
+        Assert.True(Host.Click("btnConfirmMenu"));
+        Host.Wait(1.5f);
+        Assert.Equal("3", Text("opponentGoalsLabel"));
+        Assert.True(Active("gameResultLocker"));
+        Assert.Equal(1, Player().spLose);
+        Assert.Equal(3, Player().ga);
+
+        // Extra time after the video: the match again, golden goal, no clock.
+        Assert.True(Host.Click("btnExtraTime"));
+        Host.Wait(0.5f);
+        Assert.Equal("2.0_Game-c#", EngineHost.SceneName);
+        Assert.Equal(-1f, GlobalGameManager.timerLimit);
+        Assert.Equal(1, GlobalGameManager.goalLimit);
+        Assert.True(WaitFor(() => GlobalGameManager.isReady, 10f));
+        Host.Wait(3f);
+        BallInto("OpponentGoal");
+        Assert.True(WaitFor(() => GlobalGameManager.gameIsFinished, 3f));
+    }
+
+    // ---- rules ----
+
+    [Fact]
+    public void TheTurnPassesWhenItsTimeRunsOut()
+    {
+        ToQuickMatch();
+        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
+        float time = GlobalConfiguration.baseShootTime + FilesOperations.ReadNextMatchData().p1TeamTime;
+        Host.Wait(time - 0.5f);
+        Assert.True(GlobalGameManager.playersTurn);
+        Host.Wait(1f);
+        Assert.True(GlobalGameManager.opponentsTurn);
+        Assert.Contains(EngineHost.Log, l => l.Contains("tiempo agotado"));
+    }
+
+    [Fact]
+    public void AGoalIsCountedOnce()
+    {
+        ToQuickMatch();
+        BallInto("OpponentGoal");
+        BallInto("OpponentGoal");
+        Host.Wait(0.5f);
+        Assert.Equal("1", Text("playerGoalsLabel"));
+        Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+        // The conceding side kicks off.
+        Assert.True(WaitFor(() => !GlobalGameManager.goalHappened, 10f));
+        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn, 5f));
+    }
+
+    [Fact]
+    public void TheGoalLimitEndsTheMatch()
+    {
+        ToQuickMatch(GameRules.OneGoal);
+        Assert.Equal(-1f, GlobalGameManager.timerLimit);
+        BallInto("PlayerGoal");
+        Assert.True(WaitFor(() => GlobalGameManager.gameIsFinished, 2f));
+        Host.Wait(1.5f);
+        Assert.Equal(SentencesReader.instance.Translation(158), Text("statusLabel"));
+        Assert.Equal(1, Player().spLose);
+    }
+
+    [Fact]
+    public void TheShootOutGoesToSuddenDeath()
+    {
+        Assert.True(Host.Click("btnPenalties"));
+        Host.Wait(1f);
+        Config("leagueBtnSelectP1", "btnPlay");
+        Host.Wait(1f);
+        // Every kick of the first five each goes in, then the player scores and the CPU misses.
+        for (int k = 1; k <= 6; k++)
+        {
+            Assert.True(WaitFor(PlayerTurn, 20f));
+            string kicker = Enumerable.Range(1, 5).Select(i => "Player" + i).First(n => Pos(n).x > 0f && Pos(n).x < 4f);
+            Shoot(kicker, Pos("OpponentGoal"));
+            Host.Wait(0.1f);
+            BallInto("OpponentGoal");
+            Assert.Equal(k, PenaltyController.playerGoals);
+            Assert.False(GlobalGameManager.gameIsFinished);
+
+            Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && GlobalGameManager.shootHappened, 20f));
+            if (k <= 5)
+                BallInto("OpponentGoal");
+            else
+                Host.Find("Ball").GetComponent<Rigidbody>().velocity = Vector3.zero;
+            Assert.Equal(k <= 5 ? k : 5, PenaltyController.opponentGoals);
+            Assert.True(WaitFor(() => GlobalGameManager.playersTurn || GlobalGameManager.gameIsFinished, 10f));
+            Assert.Equal(k == 6, GlobalGameManager.gameIsFinished);
+        }
+        Host.Wait(1.5f);
+        Assert.Equal(1, Player().pWon);
+    }
+
+    [Fact]
+    public void FoulsUnderNoFoulsSendAPieceOff()
+    {
+        ToQuickMatch(GameRules.NoFouls);
+        OpponentUnitController off = null;
+        for (int turn = 0; turn < 8 && off == null; turn++)
+        {
+            // On each CPU shot, a player's piece is put in the way of the moving piece.
+            Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && GlobalGameManager.shootHappened, 30f));
+            Host.Wait(0.02f);
+            OpponentUnitController shooter = Enumerable.Range(1, 5).Select(i => Host.Find("Opponent" + i))
+                .OrderByDescending(g => g.GetComponent<Rigidbody>().velocity.magnitude).First().GetComponent<OpponentUnitController>();
+            Vector3 v = shooter.GetComponent<Rigidbody>().velocity;
+            Host.Find("Player1").transform.position = shooter.transform.position + v.normalized * 1.25f;
+            Assert.True(WaitFor(() => !GlobalGameManager.opponentsTurn, 15f));
+            if (shooter.foulsCount == GlobalConfiguration.foulsLimit)
+                Assert.True(WaitFor(() => Active("refCardLocker"), 3f));
+            if (shooter.isThisPlayerOff)
+                off = shooter;
+        }
+        Assert.NotNull(off);
+        Assert.True(off.foulsCount > GlobalConfiguration.foulsLimit);
+        Assert.True(Active("refCardLocker"));
+        Assert.False(off.GetComponent<Collider>().enabled);
+        Host.Wait(4f);
+        Assert.True(Pos(off.name).y < PitchBuilder.CenterY - PitchBuilder.HalfWidth);
+        Assert.Contains(1, GlobalConfiguration.offCapsPlayerTwo);
+    }
+}
