@@ -1059,7 +1059,7 @@ public class GlobalGameManager : MonoBehaviour
 
             if (matchData.gameMode == 0 || matchData.gameMode == 1 || matchData.gameMode == 3 || matchData.gameMode == 6)
             {
-                StartCoroutine(playerAIController.GetComponent<PlayerAI>().ChangeFormation(PlayerAI.playerTeam, p1Formation, 1.0f, 1));
+                StartCoroutine(playerAIController.GetComponent<PlayerAI>().ChangeFormation(PlayerAI.playerTeam, p1Formation, 1.0f, isHome));
                 StartCoroutine(opponentAIController.GetComponent<OpponentAI>().ChangeFormation(Random.Range(0, FormationsManager.forms.Count), 1.0f));
 
             }

@@ -131,8 +131,18 @@ public class OpponentAI : MonoBehaviour
 		toGoal.z = 0.0f;
 		toGoal.Normalize();
 
-		float reach = piece.GetComponent<SphereCollider>().radius * piece.transform.localScale.x + ball.GetComponent<SphereCollider>().radius * ball.transform.localScale.x;
+		float pieceRadius = piece.GetComponent<SphereCollider>().radius * piece.transform.localScale.x;
+		float reach = pieceRadius + ball.GetComponent<SphereCollider>().radius * ball.transform.localScale.x;
 		Vector3 point = ballPos - toGoal * reach;
+
+		// A wall right behind the ball leaves the piece no room there, so it pushes the ball's
+		// centre instead and gets it off the wall.
+		RaycastHit hit;
+		if (Physics.Raycast(new Ray(ballPos, -toGoal), out hit, reach + pieceRadius) && hit.transform.GetComponent<Rigidbody>() == null)
+		{
+			point = ballPos;
+		}
+
 		point.z = piece.transform.position.z;
 		return point;
 	}

@@ -26,7 +26,7 @@ public class TournamentSelector : MonoBehaviour {
 
     private void Awake()
     {
-        groupSelected = PlayerPrefs.GetInt("GroupSelected", 0);
+        
     }
     
     private void OnEnable()
@@ -45,6 +45,7 @@ public class TournamentSelector : MonoBehaviour {
         }
         EventManager.OnCanvasPanelClosed -= BuyPanelClosed;
         EventManager.OnCanvasPanelClosed += BuyPanelClosed;
+        SetMenuElements();
     }
 	
 	private void OnDisable()

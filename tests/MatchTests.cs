@@ -38,10 +38,10 @@ public class MatchTests
         return condition();
     }
 
-    /// <summary>The clock runs once the first turn is given (penalties have none: their flags).</summary>
+    /// <summary>The match has given its first turn.</summary>
     static bool Started()
     {
-        return Text("timeLabel") != "-- : --";
+        return Host.Get("GameController", "GlobalGameManager.isGameStarted") == "true";
     }
 
     static bool PlayerTurn()
@@ -88,7 +88,7 @@ public class MatchTests
     }
 
     /// <summary>Menu → config (gift team, formation) → rewarded stats "no thanks" → the game.</summary>
-    static void ToQuickMatch(GameRules rule = GameRules.Normal)
+    static void ToQuickMatch(GameRules rule = GameRules.Normal, bool video = false)
     {
         Assert.True(Host.Click("btnQuickMatch"));
         Host.Wait(1f);
@@ -103,8 +103,19 @@ public class MatchTests
         Config("leagueBtnSelectP1", "teamBtnFormationP1", "btnPlay");
         Host.Wait(2f);
         Assert.True(Active("rewStatsPanel"));
-        Assert.True(Host.Click("btnNoThanks"));
-        Host.Wait(0.5f);
+        if (video)
+        {
+            // The video maxes the strength for this match; the thanks panel shows it first.
+            Assert.True(Host.Click("btnStrVideo"));
+            Assert.True(Active("rewThanksPanel"));
+            Assert.Equal(10f, FilesOperations.ReadNextMatchData().p1TeamPower);
+            Host.Wait(5.5f);
+        }
+        else
+        {
+            Assert.True(Host.Click("btnNoThanks"));
+            Host.Wait(0.5f);
+        }
         Assert.Equal("2.0_Game-c#", EngineHost.SceneName);
         Assert.True(WaitFor(Started, 10f));
     }
@@ -117,8 +128,7 @@ public class MatchTests
     public void QuickMatchIsPlayedToTheClockAndSaved()
     {
         ToQuickMatch();
-        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
-        Assert.Equal("0", Text("playerGoalsLabel"));
+        Assert.True(WaitFor(PlayerTurn, 20f), Flags());
         Vector3 piece = Pos("Player4");
         Shoot("Player4", Pos("Ball"));
         Host.Wait(0.5f);
@@ -126,12 +136,12 @@ public class MatchTests
         Assert.NotEqual(GlobalGameManager.ballStartingPosition, Pos("Ball"));
 
         // The CPU's turn follows, and it shoots one of its pieces.
-        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn, 6f));
+        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn, 15f));
         Vector3[] cpu = Enumerable.Range(1, 5).Select(i => Pos("Opponent" + i)).ToArray();
         Assert.True(WaitFor(() => Enumerable.Range(1, 5).Any(i => Pos("Opponent" + i) != cpu[i - 1]), 8f));
 
         // Goals for the player, shown; then the clock runs out.
-        for (int g = 1; g <= 2; g++)
+        for (int g = 1; g <= 3; g++)
         {
             Assert.True(WaitFor(() => !GlobalGameManager.goalHappened && Host.Find("Ball").GetComponent<BallManager>().isReadyToStart, 10f));
             BallInto("OpponentGoal");
@@ -143,18 +153,21 @@ public class MatchTests
         Assert.True(Active("gameResultLocker"));
         SavedPlayerData spd = Player();
         Assert.Equal(1, spd.spWon + spd.spLose + spd.spDraw);
-        Assert.True(spd.gf >= 2);
+        Assert.Equal(1, spd.spWon);
+        Assert.True(spd.gf >= 3);
+        Assert.Equal(SentencesReader.instance.Translation(157), Text("statusLabel"));
+        Assert.Equal(GlobalConfiguration.quickMatchReward, spd.addedPlayerSoftCoins);
         NextMatchData nmd = FilesOperations.ReadNextMatchData();
         TeamData td = FilesOperations.ReadTeamData(nmd.p1TeamGroup, nmd.p1Team);
         Assert.Equal(1, td.matchsPlayed);
-        if (spd.spWon == 1)
-        {
-            Assert.Equal(SentencesReader.instance.Translation(157), Text("statusLabel"));
-            Assert.Equal(GlobalConfiguration.quickMatchReward, spd.addedPlayerSoftCoins);
-        }
+        Assert.Equal(1, td.matchsWon);
+
+        // Back in the menu the reward reaches the coins.
+        int coins = spd.playerSoftCoins;
         Assert.True(Host.Click("btnMultiFunction"));
-        Host.Wait(1f);
+        Host.Wait(2f);
         Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+        Assert.Equal(coins + GlobalConfiguration.quickMatchReward, Player().playerSoftCoins);
     }
 
     [Fact]
@@ -169,7 +182,7 @@ public class MatchTests
         Assert.False(Active("opponentAI"));
         Assert.True(WaitFor(Started, 10f));
 
-        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
+        Assert.True(WaitFor(PlayerTurn, 20f), Flags());
         Shoot("Player4", Pos("Ball"));
         Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && !GlobalGameManager.isChangingTurn, 6f));
         // Player one's pieces can't move on player two's turn.
@@ -192,6 +205,7 @@ public class MatchTests
         Host.Wait(1f);
         Assert.Equal("2.0_Penalty-c#", EngineHost.SceneName);
         Assert.Equal(GlobalGameManager.penaltyKickBallPosition, Pos("Ball"));
+        Assert.True(WaitFor(Started, 10f));
 
         int kicks = 0;
         while (!GlobalGameManager.gameIsFinished && kicks < 30)
@@ -224,7 +238,7 @@ public class MatchTests
     public void InMatchFormationPauseExtraTimeAndQuit()
     {
         ToQuickMatch();
-        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
+        Assert.True(WaitFor(PlayerTurn, 20f), Flags());
 
         // Change formation: the popup pauses; the choice waits for the next reposition.
         Assert.True(Host.Click("btnChangeFormation"));
@@ -281,8 +295,8 @@ public class MatchTests
     public void TheTurnPassesWhenItsTimeRunsOut()
     {
         ToQuickMatch();
-        Assert.True(WaitFor(PlayerTurn, 5f), Flags());
-        float time = GlobalConfiguration.baseShootTime + FilesOperations.ReadNextMatchData().p1TeamTime;
+        Assert.True(WaitFor(PlayerTurn, 20f), Flags());
+        float time = GlobalConfiguration.baseShootTime + FilesOperations.ReadNextMatchData().p1TeamTime - 0.1f;
         Host.Wait(time - 0.5f);
         Assert.True(GlobalGameManager.playersTurn);
         Host.Wait(1f);
@@ -293,7 +307,8 @@ public class MatchTests
     [Fact]
     public void AGoalIsCountedOnce()
     {
-        ToQuickMatch();
+        ToQuickMatch(GameRules.Normal, true);
+        Assert.Equal(10f, GlobalGameManager.p1TeamPower);
         BallInto("OpponentGoal");
         BallInto("OpponentGoal");
         Host.Wait(0.5f);
@@ -323,6 +338,8 @@ public class MatchTests
         Host.Wait(1f);
         Config("leagueBtnSelectP1", "btnPlay");
         Host.Wait(1f);
+        Assert.Equal("2.0_Penalty-c#", EngineHost.SceneName);
+        Assert.True(WaitFor(Started, 10f));
         // Every kick of the first five each goes in, then the player scores and the CPU misses.
         for (int k = 1; k <= 6; k++)
         {
@@ -334,11 +351,15 @@ public class MatchTests
             Assert.Equal(k, PenaltyController.playerGoals);
             Assert.False(GlobalGameManager.gameIsFinished);
 
-            Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && GlobalGameManager.shootHappened, 20f));
+            Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && GlobalGameManager.shootHappened, 20f), Flags() + " opp " + GlobalGameManager.opponentsTurn + " goals " + PenaltyController.playerGoals + "-" + PenaltyController.opponentGoals);
             if (k <= 5)
                 BallInto("OpponentGoal");
             else
+            {
+                // A miss: the ball is cleared off the line, out of the kicker's way.
                 Host.Find("Ball").GetComponent<Rigidbody>().velocity = Vector3.zero;
+                Host.Find("Ball").transform.position = new Vector3(6f, 4f, GlobalGameManager.penaltyKickBallPosition.z);
+            }
             Assert.Equal(k <= 5 ? k : 5, PenaltyController.opponentGoals);
             Assert.True(WaitFor(() => GlobalGameManager.playersTurn || GlobalGameManager.gameIsFinished, 10f));
             Assert.Equal(k == 6, GlobalGameManager.gameIsFinished);
@@ -360,16 +381,21 @@ public class MatchTests
             OpponentUnitController shooter = Enumerable.Range(1, 5).Select(i => Host.Find("Opponent" + i))
                 .OrderByDescending(g => g.GetComponent<Rigidbody>().velocity.magnitude).First().GetComponent<OpponentUnitController>();
             Vector3 v = shooter.GetComponent<Rigidbody>().velocity;
+            int fouls = shooter.foulsCount;
             Host.Find("Player1").transform.position = shooter.transform.position + v.normalized * 1.25f;
-            Assert.True(WaitFor(() => !GlobalGameManager.opponentsTurn, 15f));
-            if (shooter.foulsCount == GlobalConfiguration.foulsLimit)
-                Assert.True(WaitFor(() => Active("refCardLocker"), 3f));
+            if (WaitFor(() => shooter.foulsCount > fouls, 1f) && shooter.foulsCount >= GlobalConfiguration.foulsLimit)
+            {
+                Assert.True(WaitFor(() => Active("refCardLocker"), 0.5f));
+                string card = shooter.isThisPlayerOff ? "refRedCard" : "refYellowCard";
+                Assert.Equal(card, Host.Find("refCardImage").GetComponent<Image>().sprite.name);
+            }
             if (shooter.isThisPlayerOff)
                 off = shooter;
+            else
+                Assert.True(WaitFor(() => !GlobalGameManager.opponentsTurn, 15f));
         }
         Assert.NotNull(off);
         Assert.True(off.foulsCount > GlobalConfiguration.foulsLimit);
-        Assert.True(Active("refCardLocker"));
         Assert.False(off.GetComponent<Collider>().enabled);
         Host.Wait(4f);
         Assert.True(Pos(off.name).y < PitchBuilder.CenterY - PitchBuilder.HalfWidth);

@@ -216,10 +216,10 @@ public class ModesTests
         Assert.Equal(Say(38), Text("TourTitle"));
         int prize = (int)TeamsGroupsManager.GetTeamsGroupByIndex(0).teamsGroupsTournRewards[(int)GameRules.Normal].x;
         Assert.Equal(prize.ToString("N0"), Text("TourPrize"));
-        Assert.True(Host.Find("btnDouble").activeInHierarchy);
-        Continue();
+        Click("btnDouble");
+        Host.Wait(3f);
         Scene("2.0_Menu-c#");
-        Assert.Equal(500 + prize, Coins());
+        Assert.Equal(500 + 2 * prize, Coins());
     }
 
     [Fact]
@@ -354,7 +354,9 @@ public class ModesTests
         Scene("2.0_Menu-c#");
         Assert.Equal(coins, Coins());
         Click("btnTournament");
+        Host.Wait(2f);
         Assert.False(FilesOperations.ReadTournamentData().touPurchased);
+        Assert.Equal("500", Text("TourRulePrice_OneGoal"));
     }
 
     [Fact]
@@ -397,6 +399,28 @@ public class ModesTests
         Host.Wait(0.1f);
         Assert.False(GlobalConfiguration.isTeamPackOfferActive);
         Assert.True(restart.GetTimeLeftTotalSeconds() > 0);
+    }
+
+    [Fact]
+    public void SeasonSelector_ArrowsShowEachLeaguesPriceAndRefuseWhatCantBePaid()
+    {
+        Click("btnSeason");
+        Host.Wait(2f);
+        Click("seasonBtnRight");
+        Host.Wait(1f);
+        Assert.Equal(Say(128).Replace("#VAR#", "5"), Text("SeasonPrice"));
+        Assert.True(Host.Find("SeasonLocked").activeSelf);
+        Assert.False(Host.Find("seasonBtnPlay").GetComponent<Button>().interactable);
+        EventManager.CallAddSoftCoins(-2000);
+        Click("seasonBtnLeft");
+        Host.Wait(1f);
+        Assert.False(Host.Find("SeasonLocked").activeSelf);
+        Click("seasonBtnPlay");
+        Host.Wait(1f);
+        Scene("2.0_Menu-c#");
+        Assert.Equal(Say(132), Text("descLabel"));
+        Assert.Equal(500, Coins());
+        Assert.False(FilesOperations.IsSeasonStarted());
     }
 
     [Fact]
