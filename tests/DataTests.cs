@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -12,37 +11,13 @@ using Xunit;
 /// and SentencesReader, through the scripts that use them where one does.
 /// </summary>
 [Collection("Engine")]
-public class DataTests
+public class DataTests : GameTest
 {
-    public DataTests()
-    {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "data_tests_" + Guid.NewGuid().ToString("N"));
-        EngineHost.Reset();
-    }
-
-    static void Launch()
-    {
-        Host.Start();
-        Host.Wait(2f);
-        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
-    }
-
     static void Load(string scene)
     {
         UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
         Host.Wait(1f);
         Assert.Equal(scene, EngineHost.SceneName);
-    }
-
-    static string Text(string name)
-    {
-        return Host.Find(name).GetComponent<Text>().text;
-    }
-
-    static bool Active(string name)
-    {
-        return Host.Find(name).activeInHierarchy;
     }
 
     static bool Interactable(string name)

@@ -1,6 +1,4 @@
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,25 +9,16 @@ using Xunit;
 /// fresh launch through the host's scenes (menu → config → match), then the rules under them.
 /// </summary>
 [Collection("Engine")]
-public class MatchTests
+public class MatchTests : GameTest
 {
     public MatchTests()
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "match_tests_" + Guid.NewGuid().ToString("N"));
-        EngineHost.Reset();
-        Host.Start();
-        Host.Wait(3f);
-        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+        Launch(3f);
     }
 
     // ---- helpers ----
 
-    static string Text(string name) { return Host.Find(name).GetComponent<Text>().text; }
-
     static Vector3 Pos(string name) { return Host.Find(name).transform.position; }
-
-    static bool Active(string name) { return Host.Find(name).activeInHierarchy; }
 
     static bool WaitFor(Func<bool> condition, float seconds)
     {
@@ -119,8 +108,6 @@ public class MatchTests
         Assert.Equal("2.0_Game-c#", EngineHost.SceneName);
         Assert.True(WaitFor(Started, 10f));
     }
-
-    static SavedPlayerData Player() { return FilesOperations.ReadSavedPlayerData(); }
 
     // ---- jobs ----
 

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using UnityEngine;
@@ -15,29 +13,14 @@ using Xunit;
 /// (timerLimit), or the pause menu's quit (a 0-3 loss).
 /// </summary>
 [Collection("Engine")]
-public class ModesTests
+public class ModesTests : GameTest
 {
     public ModesTests()
     {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "modes_tests_" + Guid.NewGuid().ToString("N"));
-        EngineHost.Reset();
-        Host.Start();
-        Host.Wait(2f);
-        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+        Launch();
     }
 
     // ---- helpers ----
-
-    static void Click(string name)
-    {
-        Assert.True(Host.Click(name), "click " + name);
-    }
-
-    static string Text(string name)
-    {
-        return Host.Find(name).GetComponent<Text>().text;
-    }
 
     static string Say(int id)
     {
@@ -47,17 +30,6 @@ public class ModesTests
     static int Coins()
     {
         return FilesOperations.ReadSavedPlayerData().playerSoftCoins;
-    }
-
-    static int GiftTeam()
-    {
-        for (int i = 0; i < 8; i++)
-        {
-            TeamData td = FilesOperations.ReadTeamData(0, i);
-            if (td != null && td.isPurchased)
-                return i;
-        }
-        return -1;
     }
 
     static void Scene(string name)

@@ -1,6 +1,4 @@
 using System;
-using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using EasyMobile;
@@ -13,27 +11,14 @@ using Xunit;
 /// host's scenes, then the rules under them.
 /// </summary>
 [Collection("Engine")]
-public class ShopTests : IDisposable
+public class ShopTests : GameTest
 {
-    public ShopTests()
-    {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "shop_tests_" + Guid.NewGuid().ToString("N"));
-        EngineHost.Reset();
-    }
-
-    public void Dispose()
-    {
-        InAppPurchasing.SetStorePaysForTests(false);
-    }
-
     // ---- helpers ----
 
+    /// The menu, with any start message closed.
     static void Launch()
     {
-        Host.Start();
-        Host.Wait(2f);
-        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+        GameTest.Launch();
         if (Active("messagesLocker"))
             Click("messagesLocker");
     }
@@ -59,34 +44,9 @@ public class ShopTests : IDisposable
         Panel("BtnLeague_" + league);
     }
 
-    static void Click(string name)
-    {
-        Assert.True(Host.Click(name), "click " + name);
-    }
-
-    static string Text(string name)
-    {
-        return Host.Find(name).GetComponent<Text>().text;
-    }
-
-    static bool Active(string name)
-    {
-        return Host.Find(name).activeInHierarchy;
-    }
-
-    static SavedPlayerData Player()
-    {
-        return FilesOperations.ReadSavedPlayerData();
-    }
-
     static ClockManager Clock(string name)
     {
         return Host.Find(name).GetComponent<ClockManager>();
-    }
-
-    static bool Logged(string part)
-    {
-        return EngineHost.Log.Any(l => l.Contains(part));
     }
 
     static void SetTickets(int tickets)

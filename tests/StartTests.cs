@@ -1,10 +1,5 @@
-using System;
-using System.Globalization;
-using System.IO;
-using System.Linq;
 using EasyMobile;
 using UnityEngine;
-using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
@@ -12,53 +7,8 @@ using Xunit;
 /// then the rules under them.
 /// </summary>
 [Collection("Engine")]
-public class StartTests : IDisposable
+public class StartTests : GameTest
 {
-    public StartTests()
-    {
-        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-        EngineHost.DataPath = Path.Combine(Path.GetTempPath(), "start_tests_" + Guid.NewGuid().ToString("N"));
-        EngineHost.Reset();
-    }
-
-    public void Dispose()
-    {
-        InAppPurchasing.SetStorePaysForTests(false);
-    }
-
-    static void Launch()
-    {
-        Host.Start();
-        Host.Wait(2f);
-        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
-    }
-
-    static string Text(string name)
-    {
-        return Host.Find(name).GetComponent<Text>().text;
-    }
-
-    static SavedPlayerData Player()
-    {
-        return FilesOperations.ReadSavedPlayerData();
-    }
-
-    static int GiftTeam()
-    {
-        for (int i = 0; i < TeamsGroupsManager.TotalTeamsGroups(); i++)
-        {
-            TeamData td = FilesOperations.ReadTeamData(0, i);
-            if (td != null && td.isPurchased)
-                return i;
-        }
-        return -1;
-    }
-
-    static bool Logged(string part)
-    {
-        return EngineHost.Log.Any(l => l.Contains(part));
-    }
-
     [Fact]
     public void FreshLaunchReachesTheMenuWithTheGifts()
     {
