@@ -254,6 +254,7 @@ public class MainMenuManager : MonoBehaviour {
     void RoulettePanel() {
         spd = FilesOperations.ReadSavedPlayerData();
         rouletteLocker.SetActive(true);
+        btnSpin.interactable = spd.playerTickets > 0;
         rouletteLocker.GetComponent<Button>().onClick.AddListener(RoulettePanelClosed);
     }
     /// <summary>
@@ -283,7 +284,6 @@ public class MainMenuManager : MonoBehaviour {
     }
     void RouletteTicketsPurchased() {
         RoulettePanel();
-        btnSpin.interactable = true;
         GetComponent<FreeRouletteTickets>().UpdateState();
     }
     /// <summary>

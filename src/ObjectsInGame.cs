@@ -131,11 +131,13 @@ public class ObjectsInGame : MonoBehaviour
 
         if (resetSeasonValues)
         {
-            // Setting IsEnded to 1 together with round 0 and no team selected leaves the season as
-            // not started.
-            PlayerPrefs.SetInt("SeasonCurrentRound", 0);
-            PlayerPrefs.SetInt("IsEnded", 1);
-            PlayerPrefs.SetInt("IsTeamSelected", 0);
+            // Setting the saved season ended and claimed together with round 0 and no team
+            // selected leaves the season as not started.
+            SavedSeasonData ssd = FilesOperations.ReadSavedSeasonData();
+            ssd.seasonRound = 0;
+            ssd.seasonEnded = ssd.seasonRewardClaimed = true;
+            ssd.seasonTeamPlayer = -1;
+            FilesOperations.SaveSavedSeasonData(ssd);
             resetSeasonValues = false;
             return;
         }

@@ -54,9 +54,10 @@ public class OnEnableShowName : MonoBehaviour {
         }
         else
         {
-            // Follows the stored LanguageSelected, read before ChangeDefaultLanguage below applies
-            // userLang.
-            spd.playerName = PlayerPrefs.GetInt("LanguageSelected", 1) == 1 ? "You" : "Tú";
+            // The saved data is read again, so what was earned since the menu opened is kept, and
+            // the name follows the language chosen.
+            spd = FilesOperations.ReadSavedPlayerData();
+            spd.playerName = userLang == 1 ? "You" : "Tú";
             FilesOperations.SavePlayerData(spd);
         }
         SentencesReader.instance.ChangeDefaultLanguage(userLang);

@@ -247,6 +247,7 @@ public class ModesTests : GameTest
         WinOnTime();
         Scene("2.0_Rewards-c#");
         Assert.Equal("750", Text("MultiPrize"));
+        Assert.Equal(Say(157), Text("MultiMessage"));
         Continue();
         Scene("2.0_Menu-c#");
         Assert.Equal(3150, Coins());
@@ -380,7 +381,7 @@ public class ModesTests : GameTest
         Host.Wait(2f);
         Click("seasonBtnRight");
         Host.Wait(1f);
-        Assert.Equal(Say(128).Replace("#VAR#", "5"), Text("SeasonPrice"));
+        Assert.Equal(Say(128).Replace("#VAR#", "8,000"), Text("SeasonPrice"));
         Assert.True(Host.Find("SeasonLocked").activeSelf);
         Assert.False(Host.Find("seasonBtnPlay").GetComponent<Button>().interactable);
         EventManager.CallAddSoftCoins(-2000);
@@ -481,6 +482,7 @@ public class ModesTests : GameTest
         Scene("2.0_Rewards-c#");
         Assert.Equal(Say(172), Text("SeasonMessage"));
         Assert.Equal("5,000", Text("SeasonPrize"));
+        Assert.Equal(Say(82), Text("btnMultiFunctionLabel"));
         Assert.True(Host.Find("tglSeasonWinner").GetComponent<Toggle>().isOn);
         Assert.True(Host.Find("tglDefender").GetComponent<Toggle>().isOn);
         int coins = Coins();

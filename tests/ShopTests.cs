@@ -49,13 +49,6 @@ public class ShopTests : GameTest
         return Host.Find(name).GetComponent<ClockManager>();
     }
 
-    static void SetTickets(int tickets)
-    {
-        SavedPlayerData spd = Player();
-        spd.playerTickets = tickets;
-        FilesOperations.SavePlayerData(spd);
-    }
-
     /// Runs frames until the machine's clock passes a short clock's end.
     static void PassRealTime(double seconds)
     {
@@ -133,8 +126,10 @@ public class ShopTests : GameTest
     {
         Launch();
         Clock("FreeTicketClock").totalTime = TimeSpan.FromSeconds(1);
-        SetTickets(0);
         Click("btnRoulette");
+        Click("btnSpin");
+        Host.Wait(12f);
+        Click("roulettePrizesLocker");
         Click("rouletteLocker");
         Host.Wait(0.1f);
         Assert.True(FilesOperations.ReadDailyRewardClockRunning());
@@ -145,6 +140,9 @@ public class ShopTests : GameTest
         Assert.False(FilesOperations.ReadDailyRewardClockRunning());
         Assert.False(Active("waitTimeGroup"));
         Assert.Equal("1", Text("playerTicketsLabel"));
+        // The last ticket's spin left the spin button locked: the free one unlocks it.
+        Click("btnRoulette");
+        Assert.True(Host.Find("btnSpin").GetComponent<Button>().interactable);
     }
 
     [Fact]

@@ -46,11 +46,13 @@ public class StartTests : GameTest
     {
         Launch();
         Assert.True(Host.Click("btnOptions"));
+        Host.Click("btnVideoReward_1");
         Assert.True(Host.Click(button));
         Host.Wait(1f);
         Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
         Assert.Equal(lang, PlayerPrefs.GetInt("LanguageSelected", 1));
-        Assert.Equal("You", Player().playerName);
+        Assert.Equal(lang == 1 ? "You" : "Tú", Player().playerName);
+        Assert.Equal(2500 + GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
         Host.Click("btnOptions");
         Host.Click("btnRemoveAds");
         Host.Wait(0.5f);
@@ -83,6 +85,7 @@ public class StartTests : GameTest
         Assert.True(Host.Find("noAdsPanel").activeInHierarchy);
         Host.Click("btnBuyNoAds");
         Assert.True(Logged("no_ads_worldcaps failed (unpaid)"));
+        Assert.Equal(SentencesReader.instance.Translation(45), Text("descLabel"));
     }
 
     [Fact]
@@ -109,15 +112,22 @@ public class StartTests : GameTest
         Assert.Equal("Played: 0 times.", Host.Get("DataSupervision", "DataSupervision.readText"));
 
         Host.Set("FunctionalTesting", "FunctionalTesting.eraseTeamData", "true");
-        Host.Set("FunctionalTesting", "FunctionalTesting.setSeasonEnded", "true");
         Host.Set("FunctionalTesting", "FunctionalTesting.modifySeasonData", "true");
         Host.Set("ObjectsInGame", "ObjectsInGame.resetGameValues", "true");
         Host.Wait(0.5f);
         Assert.Contains("IsPurchased: False", Host.Get("FunctionalTesting", "FunctionalTesting.tdData"));
-        Assert.True(FilesOperations.ReadSavedSeasonData().seasonEnded);
+        Assert.True(FilesOperations.IsSeasonStarted());
         Assert.Equal(13, FilesOperations.ReadSavedSeasonData().seasonRound);
         Assert.Equal(0, Player().playerSoftCoins);
         Assert.False(GlobalConfiguration.IsTournamentUnlocked(1));
+
+        // The season reset leaves no season under way: the Season button opens the selector.
+        Host.Set("ObjectsInGame", "ObjectsInGame.resetSeasonValues", "true");
+        Host.Wait(0.5f);
+        Click("btnSeason");
+        Host.Wait(1f);
+        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+        Assert.True(Active("SeasonSelectorPanel"));
     }
 
     [Fact]

@@ -92,6 +92,9 @@ public static class MenuScene
 
         MenuRoulette.Build(menu);
         MenuModes.Build(menu);
+        // The tournament's buy panel answers every purchase made in the menu (the remove-ads one
+        // too), so it stays enabled outside the closed tournament panel, its locker hidden.
+        menu.GetComponent<TournamentSelector>().buyPanelConfig.transform.SetParent(null, false);
     }
 
     /// <summary>A button (with its image, as the engine's default button) named NAME.</summary>

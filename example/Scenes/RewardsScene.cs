@@ -15,7 +15,9 @@ public static class RewardsScene
         rm.gameObject.AddComponent<AudioSource>();
 
         rm.btnMultiFunction = Host.Add<Button>("btnMultiFunction", rm.gameObject);
+        // The scene's own texts, which the manager changes only for a tournament or a loss.
         rm.btnMultiFunctionLabel = Host.Add<Text>("btnMultiFunctionLabel", rm.btnMultiFunction.gameObject);
+        rm.btnMultiFunctionLabel.text = SentencesReader.instance.Translation(82, -1);
         rm.btnDouble = Host.Add<Button>("btnDouble", rm.gameObject);
         rm.btnMenu = Host.Add<Button>("btnMenu", rm.gameObject);
         rm.teamImage = Host.Add<Image>("TeamImage", rm.gameObject);
@@ -49,6 +51,7 @@ public static class RewardsScene
         GameObject multi = rm.multiRewardGroup.gameObject;
         rm.multiWinnerTeamIcon = Host.Add<Image>("MultiWinnerIcon", multi);
         rm.multiRewardsMessage = Host.Add<Text>("MultiMessage", multi);
+        rm.multiRewardsMessage.text = SentencesReader.instance.Translation(157, -1);
         rm.multiPrizeAmountLabel = Host.Add<Text>("MultiPrize", multi);
         rm.multiHcScIcon = Host.Add<Image>("MultiPrizeIcon", multi);
     }
