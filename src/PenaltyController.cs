@@ -157,27 +157,29 @@ public class PenaltyController : MonoBehaviour
 
 	/**
 	 * Sends every piece to its waiting place, then puts the kicker behind the spot and the other
-	 * side's keeper on the goal line. The goal counts for the kicking side.
+	 * side's keeper on the goal line. The goal counts for the kicking side. Only the kicker and
+	 * the keeper keep their colliders, so no waiting piece can be dragged into a kick.
 	 */
 	void PlaceKickers(bool isPlayer)
 	{
 		goalTrigger.tag = isPlayer ? "opponentGoalTrigger" : "playerGoalTrigger";
 
 		for (int i = 0; i < playerTeam.Length; i++)
-			PlacePiece(playerTeam[i], playerBench[i]);
+			PlacePiece(playerTeam[i], playerBench[i], false);
 		for (int i = 0; i < cpuTeam.Length; i++)
-			PlacePiece(cpuTeam[i], cpuBench[i]);
+			PlacePiece(cpuTeam[i], cpuBench[i], false);
 
 		// Each side's kickers take turns, and the first piece keeps the goal.
 		GameObject kicker = isPlayer ? playerTeam[playerKicks % playerTeam.Length] : cpuTeam[opponentKicks % cpuTeam.Length];
 		GameObject keeper = isPlayer ? cpuTeam[0] : playerTeam[0];
 
-		PlacePiece(kicker, kickerPosition);
-		PlacePiece(keeper, keeperPosition + new Vector3(0.0f, Random.Range(-keeperRange, keeperRange), 0.0f));
+		PlacePiece(kicker, kickerPosition, true);
+		PlacePiece(keeper, keeperPosition + new Vector3(0.0f, Random.Range(-keeperRange, keeperRange), 0.0f), true);
 	}
 
-	void PlacePiece(GameObject piece, Vector3 position)
+	void PlacePiece(GameObject piece, Vector3 position, bool inPlay)
 	{
+		piece.GetComponent<Collider>().enabled = inPlay;
 		Rigidbody rb = piece.GetComponent<Rigidbody>();
 		rb.velocity = Vector3.zero;
 		rb.angularVelocity = Vector3.zero;

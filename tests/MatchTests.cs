@@ -116,19 +116,17 @@ public class MatchTests : GameTest
     {
         ToQuickMatch();
         Assert.True(WaitFor(PlayerTurn, 20f), Flags());
-        Vector3 piece = Pos("Player4");
-        Shoot("Player4", Pos("Ball"));
-        Host.Wait(0.5f);
-        Assert.NotEqual(piece, Pos("Player4"));
-        Assert.NotEqual(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+        // A forward's glancing shot past the CPU's keeper scores from the kick-off.
+        Assert.True(Host.Drag("Player4", -4.557f, 3.651f));
+        Assert.True(WaitFor(() => Text("playerGoalsLabel") == "1", 3f));
 
         // The CPU's turn follows, and it shoots one of its pieces.
-        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn, 15f));
+        Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && !GlobalGameManager.goalHappened, 15f));
         Vector3[] cpu = Enumerable.Range(1, 5).Select(i => Pos("Opponent" + i)).ToArray();
         Assert.True(WaitFor(() => Enumerable.Range(1, 5).Any(i => Pos("Opponent" + i) != cpu[i - 1]), 8f));
 
-        // Goals for the player, shown; then the clock runs out.
-        for (int g = 1; g <= 3; g++)
+        // More goals for the player, shown; then the clock runs out.
+        for (int g = 2; g <= 3; g++)
         {
             Assert.True(WaitFor(() => !GlobalGameManager.goalHappened && Host.Find("Ball").GetComponent<BallManager>().isReadyToStart, 10f));
             BallInto("OpponentGoal");
@@ -193,6 +191,10 @@ public class MatchTests : GameTest
         Assert.Equal("2.0_Penalty-c#", EngineHost.SceneName);
         Assert.Equal(GlobalGameManager.penaltyKickBallPosition, Pos("Ball"));
         Assert.True(WaitFor(Started, 10f));
+        // A piece waiting on the bench can't be dragged into a kick.
+        Vector3 waiting = Pos("Player3");
+        Assert.True(Host.Drag("Player3", waiting.x - 2f, waiting.y - 2f));
+        Assert.Equal(waiting, Pos("Player3"));
 
         int kicks = 0;
         while (!GlobalGameManager.gameIsFinished && kicks < 30)

@@ -14,7 +14,7 @@ public static class PitchBuilder
     public const float CenterY = -0.8f;      // the formations' centre line
     public const float HalfLength = 10.5f;   // goal line x
     public const float HalfWidth = 6.5f;     // side lines, from the centre line
-    public const float GoalHalfWidth = 2.0f; // goal mouth, from the centre line
+    public const float GoalHalfWidth = 2.5f; // goal mouth, from the centre line
     public const float GoalDepth = 2.0f;
     public const float PieceRadius = 0.6f;
     public const float BallRadius = 0.35f;
@@ -72,7 +72,7 @@ public static class PitchBuilder
         // The ball
         GameObject ball = Host.Obj("Ball", null, "ball");
         ball.transform.position = penalties ? GlobalGameManager.penaltyKickBallPosition : new Vector3(0f, CenterY, z);
-        Body(ball, BallRadius, 1f, 1.2f);
+        Body(ball, BallRadius, 1f, 0.8f);
         ball.AddComponent<MeshRenderer>();
         ball.AddComponent<TrailRenderer>();
         ball.AddComponent<BallManager>();
@@ -276,7 +276,7 @@ public static class PitchBuilder
     {
         GameObject p = Host.Obj(name, null, tag);
         p.transform.position = position;
-        Body(p, PieceRadius, 2f, 1.5f);
+        Body(p, PieceRadius, 2f, 1.2f);
         p.AddComponent<MeshRenderer>();
         AudioSource noise = p.AddComponent<AudioSource>();
         GameObject circle = Host.Obj("selectionCircle", p);
