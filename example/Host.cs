@@ -91,7 +91,7 @@ public static class Host
             {
                 found = go;
                 button = b;
-                if (b.interactable) break;
+                if (Interactable(b)) break;
             }
         }
         if (found == null)
@@ -104,12 +104,26 @@ public static class Host
             Out.WriteLine("click " + name + ": no active button");
             return false;
         }
-        if (!button.interactable)
+        if (!Interactable(button))
         {
             Out.WriteLine("click " + name + ": not interactable");
             return false;
         }
         button.onClick.Invoke();
+        return true;
+    }
+
+    /// <summary>
+    /// As in the engine, a button is interactable only while every CanvasGroup above it is.
+    /// </summary>
+    static bool Interactable(Button button)
+    {
+        if (!button.interactable) return false;
+        for (Transform t = button.transform; t != null; t = t.parent)
+        {
+            CanvasGroup cg = t.GetComponent<CanvasGroup>();
+            if (cg != null && cg.enabled && !cg.interactable) return false;
+        }
         return true;
     }
 

@@ -80,13 +80,13 @@ public class DataTests : GameTest
         Host.Click("leagueRightArrowP1");
         Assert.False(Active("leagueLockerP1"));
         Host.Click("leagueBtnSelectP1");
-        Host.Wait(1f);
+        Host.Wait(1.5f);
         Assert.Equal("Marina Athletic", Text("teamNameP1"));
         Assert.False(Active("teamLockerP1"));
         Assert.True(Interactable("teamBtnFormationP1"));
 
         Host.Click("teamBtnFormationP1");
-        Host.Wait(1f);
+        Host.Wait(1.5f);
         Host.Click("formRightArrowP1");
         Assert.True(Active("formLockerP1"));
         Assert.False(Interactable("btnPlay"));
@@ -102,6 +102,7 @@ public class DataTests : GameTest
         Launch();
         SeasonSelector selector = Host.Find("MainMenuManager").GetComponent<SeasonSelector>();
         Host.Click("btnSeason");
+        Host.Wait(1.5f);
         Host.Click("seasonBtnRight");
         Host.Wait(1f);
         Assert.True(Active("SeasonLocked"));

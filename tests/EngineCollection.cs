@@ -17,7 +17,8 @@ public class EngineCollection
 }
 
 /// <summary>
-/// What every test class starts from: invariant culture, a fresh data folder and a reset engine;
+/// What every test class starts from: invariant culture, a fresh data folder, a reset engine and
+/// a seeded random;
 /// afterwards the store answers unpaid again. Also the helpers the classes share.
 /// </summary>
 public abstract class GameTest : IDisposable
@@ -27,6 +28,8 @@ public abstract class GameTest : IDisposable
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         EngineHost.DataPath = Path.Combine(Path.GetTempPath(), GetType().Name + "_" + Guid.NewGuid().ToString("N"));
         EngineHost.Reset();
+        // The CPU's aim and the draws are random: a fixed seed makes each test play the same way.
+        UnityEngine.Random.InitState(1);
     }
 
     public void Dispose()

@@ -44,9 +44,9 @@ public class ModesTests : GameTest
         Scene("2.0_Config-c#");
         if (next == "2.0_FakeMultiplayer-c#")
             Click("leagueBtnSelectP1");
-        Host.Wait(1f);
+        Host.Wait(1.5f);
         Click("teamBtnFormationP1");
-        Host.Wait(1f);
+        Host.Wait(1.5f);
         Click("btnPlay");
         Host.Wait(3f);
         if (next == "2.0_FakeMultiplayer-c#")
@@ -82,12 +82,17 @@ public class ModesTests : GameTest
         Host.Wait(16f);
     }
 
-    /// <summary>A player's goal at once, then the clock runs out.</summary>
+    /// <summary>The player's goals as the goal trigger reports them, whenever the player is not ahead, until the clock runs out.</summary>
     static void WinOnTime()
     {
         GlobalGameManager gm = Match();
-        gm.StartCoroutine(gm.ManagePostGoal("Player"));
-        Host.Wait(22f);
+        for (float t = 0f; t < 60f && !GlobalGameManager.gameIsFinished; t += 0.5f)
+        {
+            if (!GlobalGameManager.goalHappened && int.Parse(Text("playerGoalsLabel")) <= int.Parse(Text("opponentGoalsLabel")))
+                gm.StartCoroutine(gm.ManagePostGoal("Player"));
+            Host.Wait(0.5f);
+        }
+        Host.Wait(6f);
     }
 
     /// <summary>Quits from the pause menu (a 0-3 loss), waits for the result.</summary>

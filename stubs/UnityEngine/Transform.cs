@@ -14,7 +14,7 @@ namespace UnityEngine
 
         internal Transform() { }
 
-        internal Transform parent { get { return parentT; } }
+        public Transform parent { get { return parentT; } }
 
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
