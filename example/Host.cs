@@ -333,8 +333,6 @@ public static class Host
     /// <summary>Text to a value of TYPE: numbers, bool, enums, vectors "x,y,z", TimeSpan.</summary>
     static object Parse(string s, Type type)
     {
-        CultureInfo inv = CultureInfo.InvariantCulture;
-        if (type == typeof(string)) return s;
         if (type == typeof(bool)) return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
         if (type.IsEnum)
             return int.TryParse(s, out int n) ? Enum.ToObject(type, n) : Enum.Parse(type, s, true);

@@ -37,9 +37,7 @@ public class BallManager : MonoBehaviour
 		{
 			foreach (GameObject g in GameObject.FindGameObjectsWithTag(unitTag))
 			{
-				Rigidbody unitRb = g.GetComponent<Rigidbody>();
-				unitRb.velocity = Vector3.zero;
-				unitRb.angularVelocity = Vector3.zero;
+				PlayerAI.StopPiece(g);
 			}
 		}
 

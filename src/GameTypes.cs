@@ -6,6 +6,5 @@ public enum GameTypes
 {
     Tournament = 0,
     Season = 1,
-    Quick = 2,
     FakeMulti = 3
 }

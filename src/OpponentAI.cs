@@ -92,7 +92,7 @@ public class OpponentAI : MonoBehaviour
 			{
 				if (cpuTeam[i].GetComponent<OpponentUnitController>().isThisPlayerOff)
 					continue;
-				StopPiece(cpuTeam[i]);
+				PlayerAI.StopPiece(cpuTeam[i]);
 				cpuTeam[i].transform.position = Vector3.Lerp(from[i], to[i], elapsedTime / time);
 			}
 			yield return null;
@@ -102,18 +102,11 @@ public class OpponentAI : MonoBehaviour
 		{
 			if (cpuTeam[i].GetComponent<OpponentUnitController>().isThisPlayerOff)
 				continue;
-			StopPiece(cpuTeam[i]);
+			PlayerAI.StopPiece(cpuTeam[i]);
 			cpuTeam[i].transform.position = to[i];
 		}
 
 		GlobalGameManager.isOpponentReady = true;
-	}
-
-	void StopPiece(GameObject piece)
-	{
-		Rigidbody rb = piece.GetComponent<Rigidbody>();
-		rb.velocity = Vector3.zero;
-		rb.angularVelocity = Vector3.zero;
 	}
 
 	bool IsStillTurn()

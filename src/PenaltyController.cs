@@ -180,9 +180,7 @@ public class PenaltyController : MonoBehaviour
 	void PlacePiece(GameObject piece, Vector3 position, bool inPlay)
 	{
 		piece.GetComponent<Collider>().enabled = inPlay;
-		Rigidbody rb = piece.GetComponent<Rigidbody>();
-		rb.velocity = Vector3.zero;
-		rb.angularVelocity = Vector3.zero;
+		PlayerAI.StopPiece(piece);
 		piece.transform.position = position;
 	}
 

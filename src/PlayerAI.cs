@@ -103,7 +103,10 @@ public class PlayerAI : MonoBehaviour
 			GlobalGameManager.isPlayerReady = true;
 	}
 
-	void StopPiece(GameObject piece)
+	/**
+	 * Stops a piece where it is; the CPU, the shoot-out and the ball stop pieces with it too.
+	 */
+	public static void StopPiece(GameObject piece)
 	{
 		Rigidbody rb = piece.GetComponent<Rigidbody>();
 		rb.velocity = Vector3.zero;

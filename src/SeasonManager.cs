@@ -20,7 +20,6 @@ public class SeasonManager : MonoBehaviour {
 		if (Adman.instance == null) {
 			SceneManager.LoadScene ("2.0_KrakenLogo-c#");
 			enabled = false;
-			return;
 		}
 	}
 

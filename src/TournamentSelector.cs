@@ -24,11 +24,6 @@ public class TournamentSelector : MonoBehaviour {
     private int groupSelected;
     private int ruleSelected;
 
-    private void Awake()
-    {
-        
-    }
-    
     private void OnEnable()
     {
         // Each tile carries the Button that chooses its league; each rule button its rule, in

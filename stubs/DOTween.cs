@@ -1,6 +1,6 @@
 // Stand-in for the DOTween plug-in's DOTweenAnimation component (namespace DG.Tweening): an
 // animation set up in the inspector. Nothing is animated here; a play runs on game time for
-// delay + duration * loops (loops -1: for ever) and then invokes onComplete. Played backwards it
+// its duration and then invokes onComplete. Played backwards it
 // runs back to its start, where onComplete is not invoked.
 using UnityEngine;
 using UnityEngine.Events;
@@ -11,19 +11,15 @@ namespace DG.Tweening
     {
         public string id = "";
         public float duration = 1f;
-        public float delay = 0f;
-        public int loops = 1;
         public UnityEvent onComplete = new UnityEvent();
 
-        float elapsed;      // 0 .. Length
+        float elapsed;      // 0 .. duration
         int direction;      // 1 forward, -1 backwards, 0 still
-
-        float Length { get { return delay + duration * Mathf.Max(loops, 1); } }
 
         /// <summary>Plays forward from where it is; from the start when it had ended.</summary>
         public void DOPlay()
         {
-            if (direction == 0 && elapsed >= Length)
+            if (direction == 0 && elapsed >= duration)
                 elapsed = 0f;
             direction = 1;
         }
@@ -31,7 +27,7 @@ namespace DG.Tweening
         /// <summary>Plays forward; an animation already at its end stays there.</summary>
         public void DOPlayForward()
         {
-            if (elapsed < Length)
+            if (elapsed < duration)
                 direction = 1;
         }
 
@@ -73,9 +69,9 @@ namespace DG.Tweening
                 elapsed = 0f;
                 direction = 0;
             }
-            else if (direction > 0 && loops >= 0 && elapsed >= Length)
+            else if (direction > 0 && elapsed >= duration)
             {
-                elapsed = Length;
+                elapsed = duration;
                 direction = 0;
                 onComplete.Invoke();
             }

@@ -1,9 +1,8 @@
 // Stand-in for the iTween plug-in: each call adds an iTween component to the target that, after
 // "delay" seconds of game time, moves, scales or shakes it over "time" seconds (along a "path" of
-// points where given), loops as "looptype" asks (none, loop, pingPong), and at the end of a tween
+// Transforms where given), loops as "looptype" asks (none, pingPong), and at the end of a tween
 // that does not loop calls "oncomplete" by name (SendMessage) on "oncompletetarget" (default: the
-// target), with "oncompleteparams" when given, then removes itself. Argument names are read
-// without regard to case ("easeType" and "easetype" are the same).
+// target), then removes itself. Argument names are read without regard to case ("easeType" and "easetype" are the same).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -13,7 +12,7 @@ public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInOutSine, easeOutBack, spring }
 
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     enum Kind { MoveTo, MoveAdd, MoveFrom, ShakePosition, ScaleFrom, ScaleAdd }
 
@@ -41,19 +40,19 @@ public class iTween : MonoBehaviour
         return h;
     }
 
-    /// <summary>Moves to "position" (a Vector3 or Transform), to "x"/"y"/"z", or along "path".</summary>
+    /// <summary>Moves to "position" (a Transform), to "x"/"y", or along "path".</summary>
     public static void MoveTo(GameObject target, Hashtable args)
     {
         Launch(target, args, Kind.MoveTo);
     }
 
-    /// <summary>Moves by "amount" or by "x"/"y"/"z".</summary>
+    /// <summary>Moves by "amount" or by "x"/"y".</summary>
     public static void MoveAdd(GameObject target, Hashtable args)
     {
         Launch(target, args, Kind.MoveAdd);
     }
 
-    /// <summary>Puts the target at once at "position" or "x"/"y"/"z" and moves it back to where it was.</summary>
+    /// <summary>Puts the target at once at "position" or "x"/"y" and moves it back to where it was.</summary>
     public static void MoveFrom(GameObject target, Hashtable args)
     {
         iTween t = Launch(target, args, Kind.MoveFrom);
@@ -113,31 +112,30 @@ public class iTween : MonoBehaviour
         }
     }
 
-    /// <summary>"position", else the given point with "x"/"y"/"z" put in.</summary>
+    /// <summary>"position", else the given point with "x"/"y" put in.</summary>
     Vector3 Destination(Vector3 from)
     {
         if (args.Contains("position"))
         {
-            object p = args["position"];
-            return p is Transform ? (isLocal ? ((Transform)p).localPosition : ((Transform)p).position) : (Vector3)p;
+            Transform p = (Transform)args["position"];
+            return isLocal ? p.localPosition : p.position;
         }
-        Vector3 to = from;
-        if (args.Contains("x")) to.x = Convert.ToSingle(args["x"]);
-        if (args.Contains("y")) to.y = Convert.ToSingle(args["y"]);
-        if (args.Contains("z")) to.z = Convert.ToSingle(args["z"]);
-        return to;
+        return WithXY(from);
     }
 
-    /// <summary>"amount", else a vector of "x"/"y"/"z" (0 where not given).</summary>
+    /// <summary>"amount", else a vector of "x"/"y" (0 where not given).</summary>
     Vector3 Amount()
     {
         if (args.Contains("amount"))
             return (Vector3)args["amount"];
-        Vector3 by = Vector3.zero;
-        if (args.Contains("x")) by.x = Convert.ToSingle(args["x"]);
-        if (args.Contains("y")) by.y = Convert.ToSingle(args["y"]);
-        if (args.Contains("z")) by.z = Convert.ToSingle(args["z"]);
-        return by;
+        return WithXY(Vector3.zero);
+    }
+
+    Vector3 WithXY(Vector3 v)
+    {
+        if (args.Contains("x")) v.x = Convert.ToSingle(args["x"]);
+        if (args.Contains("y")) v.y = Convert.ToSingle(args["y"]);
+        return v;
     }
 
     /// <summary>Reads the starting values once the delay has passed.</summary>
@@ -150,8 +148,8 @@ public class iTween : MonoBehaviour
                 points = new List<Vector3> { Position };
                 if (args.Contains("path"))
                 {
-                    foreach (object p in (IEnumerable)args["path"])
-                        points.Add(p is Transform ? ((Transform)p).position : (Vector3)p);
+                    foreach (Transform p in (IEnumerable)args["path"])
+                        points.Add(p.position);
                 }
                 else
                     points.Add(Destination(Position));
@@ -188,8 +186,6 @@ public class iTween : MonoBehaviour
                 elapsed = time;
                 ended = true;
             }
-            else if (loop == LoopType.loop)
-                elapsed = 0f;
             else
             {
                 elapsed = Mathf.Clamp(elapsed, 0f, time);
@@ -205,10 +201,7 @@ public class iTween : MonoBehaviour
             if (args.Contains("oncomplete"))
             {
                 GameObject receiver = args.Contains("oncompletetarget") ? (GameObject)args["oncompletetarget"] : gameObject;
-                if (args.Contains("oncompleteparams"))
-                    receiver.SendMessage((string)args["oncomplete"], args["oncompleteparams"]);
-                else
-                    receiver.SendMessage((string)args["oncomplete"]);
+                receiver.SendMessage((string)args["oncomplete"]);
             }
         }
     }

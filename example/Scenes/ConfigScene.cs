@@ -36,9 +36,9 @@ public static class ConfigScene
         smc.teamBtnLeagueP1 = PitchBuilder.Btn("teamBtnLeagueP1", smc.teamGroupP1.gameObject);
         smc.teamBtnBackP1 = PitchBuilder.Btn("teamBtnBackP1", smc.teamGroupP1.gameObject);
         smc.teamLockerP1 = Host.Obj("teamLockerP1", smc.teamGroupP1.gameObject);
-        smc.strMainBarP1 = Bar("strMainBarP1", smc.teamGroupP1.gameObject).transform as RectTransform;
-        smc.timeMainBarP1 = Bar("timeMainBarP1", smc.teamGroupP1.gameObject).transform as RectTransform;
-        smc.accMainBarP1 = Bar("accMainBarP1", smc.teamGroupP1.gameObject).transform as RectTransform;
+        smc.strMainBarP1 = PitchBuilder.Bar("strMainBarP1", smc.teamGroupP1.gameObject);
+        smc.timeMainBarP1 = PitchBuilder.Bar("timeMainBarP1", smc.teamGroupP1.gameObject);
+        smc.accMainBarP1 = PitchBuilder.Bar("accMainBarP1", smc.teamGroupP1.gameObject);
 
         smc.formGroupP1 = Group("formGroupP1", smc.player1Group.gameObject, false);
         smc.formTeamNameP1 = PitchBuilder.Label("formTeamNameP1", smc.formGroupP1.gameObject);
@@ -66,9 +66,9 @@ public static class ConfigScene
         smc.teamBtnLeagueP2 = PitchBuilder.Btn("teamBtnLeagueP2", smc.teamGroupP2.gameObject);
         smc.teamBtnBackP2 = PitchBuilder.Btn("teamBtnBackP2", smc.teamGroupP2.gameObject);
         smc.teamLockerP2 = Host.Obj("teamLockerP2", smc.teamGroupP2.gameObject);
-        smc.strMainBarP2 = Bar("strMainBarP2", smc.teamGroupP2.gameObject).transform as RectTransform;
-        smc.timeMainBarP2 = Bar("timeMainBarP2", smc.teamGroupP2.gameObject).transform as RectTransform;
-        smc.accMainBarP2 = Bar("accMainBarP2", smc.teamGroupP2.gameObject).transform as RectTransform;
+        smc.strMainBarP2 = PitchBuilder.Bar("strMainBarP2", smc.teamGroupP2.gameObject);
+        smc.timeMainBarP2 = PitchBuilder.Bar("timeMainBarP2", smc.teamGroupP2.gameObject);
+        smc.accMainBarP2 = PitchBuilder.Bar("accMainBarP2", smc.teamGroupP2.gameObject);
 
         smc.formGroupP2 = Group("formGroupP2", smc.player2Group.gameObject, false);
         smc.formTeamNameP2 = PitchBuilder.Label("formTeamNameP2", smc.formGroupP2.gameObject);
@@ -95,17 +95,17 @@ public static class ConfigScene
         rs.btnTimeVideo = PitchBuilder.Btn("btnTimeVideo", rs.rewStatsPanel);
         rs.btnAccVideo = PitchBuilder.Btn("btnAccVideo", rs.rewStatsPanel);
         rs.btnNoThanks = PitchBuilder.Btn("btnNoThanks", rs.rewStatsPanel);
-        rs.strMainBar = Bar("strMainBar", rs.rewStatsPanel);
-        rs.timeMainBar = Bar("timeMainBar", rs.rewStatsPanel);
-        rs.accMainBar = Bar("accMainBar", rs.rewStatsPanel);
+        rs.strMainBar = PitchBuilder.Bar("strMainBar", rs.rewStatsPanel).gameObject;
+        rs.timeMainBar = PitchBuilder.Bar("timeMainBar", rs.rewStatsPanel).gameObject;
+        rs.accMainBar = PitchBuilder.Bar("accMainBar", rs.rewStatsPanel).gameObject;
         // The thanks panel's bars are read when the panel opens, so they stay active beside it.
         rs.rewThanksPanel = Host.Obj("rewThanksPanel", rewarded);
         rs.rewLabel = PitchBuilder.Label("rewLabel", rs.rewThanksPanel);
-        rs.tmpStrMainBar = Bar("tmpStrMainBar", rewarded);
+        rs.tmpStrMainBar = PitchBuilder.Bar("tmpStrMainBar", rewarded).gameObject;
         rs.tmpStrMainBar.AddComponent<DOTweenAnimation>();
-        rs.tmpTimeMainBar = Bar("tmpTimeMainBar", rewarded);
+        rs.tmpTimeMainBar = PitchBuilder.Bar("tmpTimeMainBar", rewarded).gameObject;
         rs.tmpTimeMainBar.AddComponent<DOTweenAnimation>();
-        rs.tmpAccMainBar = Bar("tmpAccMainBar", rewarded);
+        rs.tmpAccMainBar = PitchBuilder.Bar("tmpAccMainBar", rewarded).gameObject;
         rs.tmpAccMainBar.AddComponent<DOTweenAnimation>();
         rs.rewThanksPanel.SetActive(false);
         rewarded.AddComponent<TogglesAnim>();
@@ -119,17 +119,5 @@ public static class ConfigScene
         cg.interactable = shown;
         cg.blocksRaycasts = shown;
         return cg;
-    }
-
-    /// <summary>A stats bar: ten toggles, each showing its pip image.</summary>
-    static GameObject Bar(string name, GameObject parent)
-    {
-        GameObject bar = Host.Obj(name, parent);
-        for (int i = 0; i < 10; i++)
-        {
-            Toggle t = Host.Add<Toggle>(name + "_" + i, bar);
-            t.graphic = Host.Add<Image>("Checkmark", t.gameObject);
-        }
-        return bar;
     }
 }

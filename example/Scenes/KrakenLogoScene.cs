@@ -1,5 +1,3 @@
-using UnityEngine;
-
 /// <summary>
 /// 2.0_KrakenLogo-c#, the first scene: the managers kept across scenes and the start, which loads
 /// the menu once Adman is ready.

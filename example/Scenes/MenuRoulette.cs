@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using static PitchBuilder;
 
 /// <summary>
 /// The menu scene's roulette: the wheel (RouletteManager at its root, Roulette on its body with
@@ -108,12 +109,5 @@ public static class MenuRoulette
         trigger.isTrigger = true;
         trigger.size = new Vector3(0.3f, 0.02f, 1f);
         return p.AddComponent<RoulettePrizes>();
-    }
-
-    static Button Btn(string name, GameObject parent)
-    {
-        GameObject go = Host.Obj(name, parent);
-        go.AddComponent<Image>();
-        return go.AddComponent<Button>();
     }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using DG.Tweening;
+using static PitchBuilder;
 
 /// <summary>
 /// 2.0_Menu-c#: what the menu's scripts look up. The coin labels and the messages come first, so
@@ -95,13 +96,5 @@ public static class MenuScene
         // The tournament's buy panel answers every purchase made in the menu (the remove-ads one
         // too), so it stays enabled outside the closed tournament panel, its locker hidden.
         menu.GetComponent<TournamentSelector>().buyPanelConfig.transform.SetParent(null, false);
-    }
-
-    /// <summary>A button (with its image, as the engine's default button) named NAME.</summary>
-    static Button Btn(string name, GameObject parent)
-    {
-        GameObject go = Host.Obj(name, parent);
-        go.AddComponent<Image>();
-        return go.AddComponent<Button>();
     }
 }

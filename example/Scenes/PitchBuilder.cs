@@ -7,7 +7,7 @@ using DG.Tweening;
 /// seen by an orthographic camera looking along +z, its walls, both goals, five pieces a side,
 /// the ball, the referee, the helpers and the object tagged GameController with the match's UI.
 /// Only what the match's scripts look up is built; the other serialized references are left to
-/// the engine's placeholders.
+/// the engine's placeholders. Its Label, Btn and Bar build the other scenes' UI too.
 /// </summary>
 public static class PitchBuilder
 {
@@ -20,7 +20,7 @@ public static class PitchBuilder
     public const float BallRadius = 0.35f;
 
     /// <summary>Builds the match scene; the penalty scene's pieces wait on their benches.</summary>
-    public static GlobalGameManager Build(bool penalties)
+    public static void Build(bool penalties)
     {
         float z = penalties ? GlobalGameManager.penaltyKickBallPosition.z : -0.7f;
 
@@ -119,10 +119,10 @@ public static class PitchBuilder
             cpu.hitFx.AddComponent<ParticleSystem>();
         }
 
-        return MatchUI(referee, basket, stadObject, penalties);
+        MatchUI(referee, basket, stadObject, penalties);
     }
 
-    static GlobalGameManager MatchUI(Referee referee, GameObject basket, GameObject stadObject, bool penalties)
+    static void MatchUI(Referee referee, GameObject basket, GameObject stadObject, bool penalties)
     {
         GameObject gc = Host.Obj("GameController", null, "GameController");
         gc.AddComponent<AudioSource>();
@@ -233,7 +233,6 @@ public static class PitchBuilder
             pc.keeperPosition = new Vector3(HalfLength - PieceRadius, CenterY, GlobalGameManager.penaltyKickBallPosition.z);
             pc.keeperRange = GoalHalfWidth - PieceRadius;
         }
-        return ggm;
     }
 
     /// <summary>The emoji chat: its open button, the picker with six faces and both receivers.</summary>
@@ -342,10 +341,23 @@ public static class PitchBuilder
         return Host.Add<Text>(name, parent);
     }
 
+    /// <summary>A button (with its image, as the engine's default button) named NAME.</summary>
     public static Button Btn(string name, GameObject parent)
     {
         GameObject b = Host.Obj(name, parent);
         b.AddComponent<Image>();
         return b.AddComponent<Button>();
+    }
+
+    /// <summary>A stats bar: ten Toggle children, each showing its pip through an Image.</summary>
+    public static RectTransform Bar(string name, GameObject parent)
+    {
+        GameObject bar = Host.Obj(name, parent);
+        for (int i = 0; i < 10; i++)
+        {
+            Toggle t = Host.Add<Toggle>(name + "_" + i, bar);
+            t.graphic = Host.Add<Image>(name + "_" + i + "_Star", t.gameObject);
+        }
+        return (RectTransform)bar.transform;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
+using static PitchBuilder;
 
 /// <summary>
 /// `2.0_Shop-c#`: the shop menu and its seven groups (in ShopMenuPanels order), the league list,
@@ -194,29 +195,5 @@ public static class ShopScene
         tile.productAmount = Label("Amount_" + id, tile.gameObject);
         tile.productPrice = Label("Price_" + id, tile.gameObject);
         tile.btnPurchase = Btn("BtnBuy_" + id, tile.gameObject);
-    }
-
-    static Text Label(string name, GameObject parent)
-    {
-        return Host.Add<Text>(name, parent);
-    }
-
-    static Button Btn(string name, GameObject parent)
-    {
-        Button b = Host.Add<Button>(name, parent);
-        b.gameObject.AddComponent<Image>();
-        return b;
-    }
-
-    /// A stats bar: ten Toggle children, each showing its star through an Image.
-    static RectTransform Bar(string name, GameObject parent)
-    {
-        GameObject bar = Host.Obj(name, parent);
-        for (int i = 0; i < 10; i++)
-        {
-            Toggle t = Host.Add<Toggle>(name + "_" + i, bar);
-            t.graphic = Host.Add<Image>(name + "_" + i + "_Star", t.gameObject);
-        }
-        return (RectTransform)bar.transform;
     }
 }

@@ -8,7 +8,6 @@ namespace EasyMobile
     public static class Advertising
     {
         public static event Action RewardedAdCompleted;
-        public static event Action RewardedAdSkipped;
 
         public static bool IsRewardedAdReady()
         {
@@ -20,11 +19,6 @@ namespace EasyMobile
             Debug.Log("rewarded ad shown");
             if (RewardedAdCompleted != null)
                 RewardedAdCompleted();
-        }
-
-        public static void ShowBannerAd()
-        {
-            Debug.Log("banner ad shown");
         }
 
         public static void HideBannerAd()

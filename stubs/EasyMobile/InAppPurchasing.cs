@@ -33,11 +33,6 @@ namespace EasyMobile
             }
         }
 
-        public static bool IsInitialized()
-        {
-            return Products != null;
-        }
-
         /// <summary>The product with that id; null for an unknown id.</summary>
         public static IAPProduct GetIAPProductById(string id)
         {
@@ -50,11 +45,11 @@ namespace EasyMobile
             return Products.Find(p => p.Name == name);
         }
 
-        /// <summary>The store's price, title and description of the named product; null for an unknown name.</summary>
+        /// <summary>The store's price of the named product; null for an unknown name.</summary>
         public static ProductMetadata GetProductLocalizedData(string productName)
         {
             IAPProduct p = GetIAPProductByName(productName);
-            return p == null ? null : new ProductMetadata(p.Price, p.Name, p.Description);
+            return p == null ? null : new ProductMetadata(p.Price);
         }
 
         /// <summary>

@@ -4,11 +4,7 @@ namespace UnityEngine.UI
 {
     public class Button : MonoBehaviour
     {
-        public class ButtonClickedEvent : UnityEngine.Events.UnityEvent
-        {
-        }
-
-        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+        public UnityEngine.Events.UnityEvent onClick = new UnityEngine.Events.UnityEvent();
 
         public bool interactable = true;
     }

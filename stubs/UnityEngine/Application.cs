@@ -3,10 +3,10 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor, WindowsEditor, IPhonePlayer, Android
+        OSXEditor, WindowsEditor
     }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {

@@ -1,7 +1,5 @@
 // Stand-in for the Unity engine's assets: Sprite, Texture, Texture2D, AudioClip, Material,
 // TextAsset and ScriptableObject. Art is blank: an asset is only its name and the values set on it.
-using System;
-
 namespace UnityEngine
 {
     public class Texture : Object { }
@@ -29,13 +27,5 @@ namespace UnityEngine
         public string text { get; internal set; } = "";
     }
 
-    public class ScriptableObject : Object
-    {
-        internal static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject o = (ScriptableObject)Activator.CreateInstance(type, true);
-            o.objectName = "";
-            return o;
-        }
-    }
+    public class ScriptableObject : Object { }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
     public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
 
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)]
-    public sealed class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
+    public sealed class SpaceAttribute : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int minLines, int maxLines) { } }

@@ -5,7 +5,6 @@ namespace UnityEngine
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float pitch = 1f;
         public bool loop;
         double playingUntil = -1;
 

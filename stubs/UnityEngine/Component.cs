@@ -7,11 +7,7 @@ namespace UnityEngine
     {
         internal GameObject go;
 
-        public GameObject gameObject
-        {
-            get { return go; }
-            internal set { go = value; }
-        }
+        public GameObject gameObject { get { return go; } }
 
         public Transform transform { get { return go.transform; } }
 
@@ -32,8 +28,6 @@ namespace UnityEngine
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
-
-        public void SendMessage(string methodName, object value = null) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component

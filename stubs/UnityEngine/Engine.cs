@@ -82,10 +82,10 @@ namespace UnityEngine
             if (!mb.awoken)
             {
                 mb.awoken = true;
-                CallMessage(mb, "Awake", null, false);
+                CallMessage(mb, "Awake");
             }
             if (!mb.destroyed && mb.enabledValue && mb.go.activeInHierarchy)
-                CallMessage(mb, "OnEnable", null, false);
+                CallMessage(mb, "OnEnable");
         }
 
         internal static void ActivationChanged(GameObject root, bool active)
@@ -102,7 +102,7 @@ namespace UnityEngine
                 }
                 else
                 {
-                    if (mb.awoken && mb.enabledValue) CallMessage(mb, "OnDisable", null, false);
+                    if (mb.awoken && mb.enabledValue) CallMessage(mb, "OnDisable");
                     StopCoroutines(mb, c => true);
                 }
             }
@@ -121,7 +121,7 @@ namespace UnityEngine
             if (building) return;
             MonoBehaviour mb = b as MonoBehaviour;
             if (mb == null || !mb.awoken || mb.destroyed || !mb.go.activeInHierarchy) return;
-            CallMessage(mb, value ? "OnEnable" : "OnDisable", null, false);
+            CallMessage(mb, value ? "OnEnable" : "OnDisable");
         }
 
         // ---------------------------------------------------------------- messages by name
@@ -142,13 +142,13 @@ namespace UnityEngine
 
         /** Calls the named method on the script if it has one; a method that returns an IEnumerator
          * runs as a coroutine. False when there is no such method. */
-        internal static bool CallMessage(MonoBehaviour mb, string name, object arg, bool argGiven)
+        internal static bool CallMessage(MonoBehaviour mb, string name, object arg = null)
         {
             MethodInfo[] ms = Methods(mb.GetType(), name);
             if (ms.Length == 0) return false;
             MethodInfo m = ms[0];
             foreach (MethodInfo x in ms)
-                if ((x.GetParameters().Length == 1) == (argGiven && arg != null)) { m = x; break; }
+                if ((x.GetParameters().Length == 1) == (arg != null)) { m = x; break; }
             object result = Call(mb, m, arg);
             if (result is IEnumerator e && !mb.destroyed) StartCoroutine(mb, e);
             return true;
@@ -180,7 +180,7 @@ namespace UnityEngine
             {
                 if (mb.destroyed || !mb.started || !mb.enabledValue || !mb.go.activeInHierarchy) continue;
                 if (Methods(mb.GetType(), name).Length == 0) continue;
-                CallMessage(mb, name, null, false);
+                CallMessage(mb, name);
             }
         }
 
@@ -190,7 +190,7 @@ namespace UnityEngine
             {
                 if (mb.destroyed || mb.started || !mb.awoken || !mb.enabledValue || !mb.go.activeInHierarchy) continue;
                 mb.started = true;
-                CallMessage(mb, "Start", null, false);
+                CallMessage(mb, "Start");
             }
         }
 
@@ -198,7 +198,7 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed && mb.enabledValue && go.activeInHierarchy)
-                    CallMessage(mb, name, null, false);
+                    CallMessage(mb, name);
         }
 
         /** OnCollisionEnter / OnTriggerEnter / OnTriggerExit to every script of the object. */
@@ -207,7 +207,7 @@ namespace UnityEngine
             if (go == null || go.destroyed) return;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour mb && !mb.destroyed && go.activeInHierarchy)
-                    CallMessage(mb, name, arg, true);
+                    CallMessage(mb, name, arg);
         }
 
         // ---------------------------------------------------------------- coroutines
@@ -300,7 +300,7 @@ namespace UnityEngine
                 if (Time.timeD < e.due - Eps) continue;
                 if (e.repeat > 0f) e.due += e.repeat;
                 else invokes.Remove(e);
-                if (!CallMessage(e.mb, e.method, null, false))
+                if (!CallMessage(e.mb, e.method))
                     Debug.Log("Trying to Invoke method: " + e.mb.GetType().Name + "." + e.method + " couldn't be called.");
             }
         }
@@ -350,8 +350,8 @@ namespace UnityEngine
         static void Retire(MonoBehaviour mb, bool active)
         {
             if (mb.destroyed) return;
-            if (mb.awoken && active && mb.enabledValue) CallMessage(mb, "OnDisable", null, false);
-            if (mb.awoken) CallMessage(mb, "OnDestroy", null, false);
+            if (mb.awoken && active && mb.enabledValue) CallMessage(mb, "OnDisable");
+            if (mb.awoken) CallMessage(mb, "OnDestroy");
             StopCoroutines(mb, c => true);
             CancelInvoke(mb, null);
             behaviours.Remove(mb);
@@ -366,7 +366,6 @@ namespace UnityEngine
             if (Time.timeScale > 0f)
             {
                 RunStarts();
-                Broadcast("FixedUpdate");
                 Physics.Step(0.02f * Time.timeScale);
             }
             Pointer();
@@ -441,7 +440,7 @@ namespace UnityEngine
 
         // ---------------------------------------------------------------- placeholders
 
-        static bool IsSerialized(FieldInfo f)
+        internal static bool IsSerialized(FieldInfo f)
         {
             if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), false);
@@ -451,12 +450,18 @@ namespace UnityEngine
 
         static bool IsGameType(Type t) { return t.Assembly != typeof(Engine).Assembly; }
 
+        /** The serialized fields declared by the type and its bases of the game's own. */
+        static IEnumerable<FieldInfo> GameFields(Type type)
+        {
+            for (Type t = type; t != null && IsGameType(t); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (IsSerialized(f)) yield return f;
+        }
+
         /** Fills the still-null serialized fields of a component the scene builder added. */
         static void FillFields(Component c, int depth)
         {
-            for (Type t = c.GetType(); t != null && IsGameType(t); t = t.BaseType)
-                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (IsSerialized(f)) FillField(c, f, depth, 0);
+            foreach (FieldInfo f in GameFields(c.GetType())) FillField(c, f, depth, 0);
         }
 
         static void FillField(object owner, FieldInfo f, int depth, int nesting)
@@ -492,9 +497,7 @@ namespace UnityEngine
             {
                 // Art (the engine's own asset types) is a blank asset; the game's data assets stay empty.
                 if (IsGameType(type) || type.IsAbstract) return null;
-                Object asset = (Object)Activator.CreateInstance(type, true);
-                asset.objectName = name;
-                return asset;
+                return Resources.Blank(type, name);
             }
             if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
@@ -503,9 +506,7 @@ namespace UnityEngine
                 && nesting < 4)
             {
                 object inst = Activator.CreateInstance(type, true);
-                for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
-                    foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (IsSerialized(f) && IsGameType(t)) FillField(inst, f, depth, nesting + 1);
+                foreach (FieldInfo f in GameFields(type)) FillField(inst, f, depth, nesting + 1);
                 return inst;
             }
             return null;

@@ -17,11 +17,8 @@ namespace UnityEngine
         /** Application.internetReachability: this machine's network state unless a test sets it. */
         public static NetworkReachability Reachability = MachineReachability();
 
-        /** Every Debug.Log / LogWarning / LogError line. */
+        /** Every Debug.Log / LogWarning line. */
         public static List<string> Log = new List<string>();
-
-        /** Also print each log line to the console when it happens. */
-        public static bool EchoLog = true;
 
         /** The active scene's name. */
         public static string SceneName = "";
@@ -91,7 +88,7 @@ namespace UnityEngine
         internal static void AddLog(string line)
         {
             Log.Add(line);
-            if (EchoLog) Console.WriteLine(line);
+            Console.WriteLine(line);
         }
 
         static NetworkReachability MachineReachability()

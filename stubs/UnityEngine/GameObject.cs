@@ -19,7 +19,7 @@ namespace UnityEngine
             // Every object's transform is a RectTransform here, so UI lookups of RectTransform work
             // on the objects the host builds.
             trf = new RectTransform();
-            trf.gameObject = this;
+            trf.go = this;
             components.Add(trf);
             Engine.Register(this);
         }
@@ -56,9 +56,7 @@ namespace UnityEngine
             if (was != now) Engine.ActivationChanged(this, now);
         }
 
-        public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
-
-        public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
+        public T AddComponent<T>() where T : Component { return (T)Engine.AddComponent(this, typeof(T)); }
 
         public T GetComponent<T>()
         {
@@ -96,12 +94,12 @@ namespace UnityEngine
         }
 
         /** Calls the named method (public or not) on every component of this object that has it. */
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName)
         {
             bool received = false;
             foreach (Component c in components.ToArray())
             {
-                if (c is MonoBehaviour mb && !c.destroyed && Engine.CallMessage(mb, methodName, value, true))
+                if (c is MonoBehaviour mb && !c.destroyed && Engine.CallMessage(mb, methodName))
                     received = true;
             }
             if (!received)

@@ -78,10 +78,6 @@ namespace UnityEngine
         public static explicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
         public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
 
-        public static bool operator ==(Vector4 a, Vector4 b) { return a.x == b.x && a.y == b.y && a.z == b.z && a.w == b.w; }
-        public static bool operator !=(Vector4 a, Vector4 b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Vector4 v && this == v; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
         public override string ToString() { return "(" + x.ToString("F1") + ", " + y.ToString("F1") + ", " + z.ToString("F1") + ", " + w.ToString("F1") + ")"; }
     }
 
@@ -108,34 +104,6 @@ namespace UnityEngine
         }
 
         internal static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
-
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Inverse of Euler(): R = Ry * Rx * Rz.
-                Vector3 f = this * Vector3.forward;
-                Vector3 u = this * Vector3.up;
-                Vector3 r = this * Vector3.right;
-                float sx = Mathf.Clamp(-f.y, -1f, 1f);
-                float ex = (float)Math.Asin(sx);
-                float ey, ez;
-                if (Math.Abs(sx) < 0.99999f)
-                {
-                    ey = (float)Math.Atan2(f.x, f.z);
-                    ez = (float)Math.Atan2(r.y, u.y);
-                }
-                else
-                {
-                    ey = (float)Math.Atan2(-r.z, r.x);
-                    ez = 0f;
-                }
-                return new Vector3(Wrap(ex * Mathf.Rad2Deg), Wrap(ey * Mathf.Rad2Deg), Wrap(ez * Mathf.Rad2Deg));
-            }
-            set { this = Euler(value); }
-        }
-
-        static float Wrap(float a) { a %= 360f; if (a < 0) a += 360f; if (a >= 359.9999f) a = 0f; return a; }
 
         internal static Quaternion Inverse(Quaternion q)
         {
@@ -165,10 +133,6 @@ namespace UnityEngine
             return v + q.w * t + Vector3.Cross(u, t);
         }
 
-        public static bool operator ==(Quaternion a, Quaternion b) { return Math.Abs(a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w) > 0.999999f; }
-        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w; }
-        public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1); }
         public override string ToString() { return "(" + x.ToString("F5") + ", " + y.ToString("F5") + ", " + z.ToString("F5") + ", " + w.ToString("F5") + ")"; }
     }
 
@@ -179,7 +143,6 @@ namespace UnityEngine
         internal const float Rad2Deg = 180f / PI;
 
         public static float Abs(float f) { return Math.Abs(f); }
-        public static float Max(float a, float b) { return a > b ? a : b; }
         public static int Max(int a, int b) { return a > b ? a : b; }
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
@@ -219,10 +182,6 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        public static bool operator ==(Color a, Color b) { return a.r == b.r && a.g == b.g && a.b == b.b && a.a == b.a; }
-        public static bool operator !=(Color a, Color b) { return !(a == b); }
-        public override bool Equals(object o) { return o is Color c && this == c; }
-        public override int GetHashCode() { return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1); }
         public override string ToString() { return "RGBA(" + r.ToString("F3") + ", " + g.ToString("F3") + ", " + b.ToString("F3") + ", " + a.ToString("F3") + ")"; }
     }
 

@@ -17,16 +17,13 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
         public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
 
-    public class YieldInstruction { }
-
     /** A running coroutine: a stack of iterators (nested IEnumerators) and what it waits on. */
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
@@ -36,11 +33,11 @@ namespace UnityEngine
         internal bool done;
     }
 
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForEndOfFrame { }
 }

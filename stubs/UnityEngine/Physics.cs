@@ -13,10 +13,9 @@ namespace UnityEngine
     [Flags]
     public enum RigidbodyConstraints
     {
-        None = 0,
         FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
-        FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64,
-        FreezePosition = 14, FreezeRotation = 112, FreezeAll = 126
+        FreezeRotationX = 16, FreezeRotationY = 32,
+        FreezePosition = 14
     }
 
     public sealed class Rigidbody : Component
@@ -343,7 +342,6 @@ namespace UnityEngine
             if ((k & RigidbodyConstraints.FreezePositionZ) != 0) v.z = 0;
             if ((k & RigidbodyConstraints.FreezeRotationX) != 0) w.x = 0;
             if ((k & RigidbodyConstraints.FreezeRotationY) != 0) w.y = 0;
-            if ((k & RigidbodyConstraints.FreezeRotationZ) != 0) w.z = 0;
             rb.velocity = v; rb.angularVelocity = w;
             if (v != Vector3.zero) rb.transform.position += v * h;
             float speed = w.magnitude;

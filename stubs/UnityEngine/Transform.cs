@@ -82,7 +82,6 @@ namespace UnityEngine
 
         public Vector3 eulerAngles
         {
-            get { return rotation.eulerAngles; }
             set { rotation = Quaternion.Euler(value); }
         }
 
