@@ -12,13 +12,7 @@ public static class MenuScene
 {
     public static void Build()
     {
-        MoneyManager money = Host.Add<MoneyManager>("MoneyManager");
-        money.currentScValueLabel = Host.Add<Text>("currentScValueLabel", money.gameObject);
-        money.currentHcValueLabel = Host.Add<Text>("currentHcValueLabel", money.gameObject);
-        money.deltaScValueLabel = Host.Add<Text>("deltaScValueLabel", money.gameObject);
-        money.deltaHcValueLabel = Host.Add<Text>("deltaHcValueLabel", money.gameObject);
-        money.deltaScValueLabel.gameObject.SetActive(false);
-        money.deltaHcValueLabel.gameObject.SetActive(false);
+        Money();
 
         MessageManager messages = Host.Add<MessageManager>("MessageManager");
         messages.messagesLocker = Btn("messagesLocker", messages.gameObject).gameObject;

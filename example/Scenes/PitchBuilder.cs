@@ -7,7 +7,7 @@ using DG.Tweening;
 /// seen by an orthographic camera looking along +z, its walls, both goals, five pieces a side,
 /// the ball, the referee, the helpers and the object tagged GameController with the match's UI.
 /// Only what the match's scripts look up is built; the other serialized references are left to
-/// the engine's placeholders. Its Label, Btn and Bar build the other scenes' UI too.
+/// the engine's placeholders. Its Label, Btn, Bar and Money build the other scenes' UI too.
 /// </summary>
 public static class PitchBuilder
 {
@@ -339,6 +339,18 @@ public static class PitchBuilder
     public static Text Label(string name, GameObject parent)
     {
         return Host.Add<Text>(name, parent);
+    }
+
+    /// <summary>MoneyManager with its coin labels; the change labels start hidden.</summary>
+    public static void Money()
+    {
+        MoneyManager money = Host.Add<MoneyManager>("MoneyManager");
+        money.currentScValueLabel = Label("currentScValueLabel", money.gameObject);
+        money.currentHcValueLabel = Label("currentHcValueLabel", money.gameObject);
+        money.deltaScValueLabel = Label("deltaScValueLabel", money.gameObject);
+        money.deltaHcValueLabel = Label("deltaHcValueLabel", money.gameObject);
+        money.deltaScValueLabel.gameObject.SetActive(false);
+        money.deltaHcValueLabel.gameObject.SetActive(false);
     }
 
     /// <summary>A button (with its image, as the engine's default button) named NAME.</summary>

@@ -23,13 +23,7 @@ public static class ShopScene
         loadingText.text = "Loading...";
         loadingText.gameObject.SetActive(false);
 
-        MoneyManager money = Host.Add<MoneyManager>("MoneyManager");
-        money.currentScValueLabel = Label("currentScValueLabel", money.gameObject);
-        money.currentHcValueLabel = Label("currentHcValueLabel", money.gameObject);
-        money.deltaScValueLabel = Label("deltaScValueLabel", money.gameObject);
-        money.deltaHcValueLabel = Label("deltaHcValueLabel", money.gameObject);
-        money.deltaScValueLabel.gameObject.SetActive(false);
-        money.deltaHcValueLabel.gameObject.SetActive(false);
+        Money();
 
         MessagesManager messages = Host.Add<MessagesManager>("MessagesManager");
         messages.messagesLocker = Btn("messagesLocker", messages.gameObject).gameObject;
