@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 /// <summary>
 /// The console host's part of the engine: the scene registry (each scene built by its file in
-/// Scenes/), the commands (wait, click, drag, set, get, show) and small building helpers.
+/// Scenes/), the commands (wait, click, drag, set, get, key, show) and small building helpers.
 /// </summary>
 public static class Host
 {
@@ -252,6 +252,10 @@ public static class Host
             case "get":
                 Out.WriteLine(w[1] + " " + w[2] + " = " + Get(w[1], w[2]));
                 break;
+            case "key":
+                EngineHost.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), w[1]));
+                EngineHost.Frame();
+                break;
             case "show":
                 Out.Write(Show());
                 break;
@@ -307,8 +311,10 @@ public static class Host
             .First(m => m.Name == "GetComponent" && m.IsGenericMethodDefinition && m.GetParameters().Length == 0)
             .MakeGenericMethod(type).Invoke(go, null);
         if ((Component)target == null) throw new ArgumentException(name + " has no " + typeName);
-        const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
-        member = (MemberInfo)type.GetField(memberName, flags) ?? type.GetProperty(memberName, flags);
+        // As the inspector: public or [SerializeField] fields, and public properties.
+        FieldInfo field = type.GetField(memberName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+        if (field != null && !field.IsPublic && !field.IsDefined(typeof(SerializeField), false)) field = null;
+        member = (MemberInfo)field ?? type.GetProperty(memberName, BindingFlags.Instance | BindingFlags.Public);
         if (member == null) throw new ArgumentException(typeName + " has no " + memberName);
     }
 

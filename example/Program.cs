@@ -5,7 +5,7 @@ using System.IO;
 /// <summary>
 /// The console host: `dotnet run --project example -- [FILE]` starts the game at its first scene
 /// and runs the commands of FILE, or of standard input (wait S, click NAME, drag NAME X Y,
-/// set NAME COMPONENT.FIELD VALUE, get NAME COMPONENT.FIELD, show). The data folder is GAME_DATA's.
+/// set NAME COMPONENT.FIELD VALUE, get NAME COMPONENT.FIELD, key NAME, show). The data folder is GAME_DATA's.
 /// </summary>
 public static class Program
 {

@@ -7,7 +7,7 @@ using UnityEngine;
 public class BallManager : MonoBehaviour
 {
 	public bool isReadyToStart; /** Is the ball still and in its starting position? */
-	public float settleTime = 0.5f; /** Seconds the ball rests on the spot before it is ready. */
+	public float settleTime = 0.5f; /** Least seconds the ball rests on the spot before it is ready. */
 
 	GameObject gameController;
 	Rigidbody rb;
@@ -27,7 +27,7 @@ public class BallManager : MonoBehaviour
 
 	/**
 	 * Stops the ball and every piece, puts the ball on the starting position with its trail on, and
-	 * reports it ready once it has settled there.
+	 * reports it ready once it has settled there and both sides have walked back into formation.
 	 */
 	public void ResetAndFreezeRigidbodies()
 	{
@@ -54,13 +54,13 @@ public class BallManager : MonoBehaviour
 		if (isReadyToStart)
 			return;
 
-		// Held on the spot until the settle time has passed.
+		// Held on the spot until the settle time has passed and no piece walking back can push it.
 		rb.velocity = Vector3.zero;
 		rb.angularVelocity = Vector3.zero;
 		transform.position = GlobalGameManager.ballStartingPosition;
 
 		settleTimer -= Time.deltaTime;
-		if (settleTimer <= 0.0f)
+		if (settleTimer <= 0.0f && GlobalGameManager.isPlayerReady && GlobalGameManager.isOpponentReady)
 		{
 			isReadyToStart = true;
 		}

@@ -1352,6 +1352,7 @@ public class GlobalGameManager : MonoBehaviour
                 if (PenaltyController.playerGoals > PenaltyController.opponentGoals)
                 {
                     spd.pWon++;
+                    addMoney = GlobalConfiguration.penaltiesReward;
                 }
                 else if (PenaltyController.playerGoals < PenaltyController.opponentGoals)
                 {
@@ -1686,7 +1687,7 @@ public class GlobalGameManager : MonoBehaviour
         {
             // The side that committed the foul is moved to formation index 4. The other side
             // returns to its chosen formation or a random one.
-            StartCoroutine(playerAIController.GetComponent<PlayerAI>().ChangeFormation(PlayerAI.playerTeam, 4, 0.6f, 1));
+            StartCoroutine(playerAIController.GetComponent<PlayerAI>().ChangeFormation(PlayerAI.playerTeam, 4, 0.6f, isHome));
 
             if (matchData.gameMode == 0 || matchData.gameMode == 1 || matchData.gameMode == 3 || matchData.gameMode == 6)
             {
@@ -1711,7 +1712,7 @@ public class GlobalGameManager : MonoBehaviour
             }
             else if (matchData.gameMode == 2)
             {
-                StartCoroutine(playerAIController.GetComponent<PlayerAI>().ChangeFormation(PlayerAI.player2Team, 4, 0.6f, 1));
+                StartCoroutine(playerAIController.GetComponent<PlayerAI>().ChangeFormation(PlayerAI.player2Team, 4, 0.6f, -1));
             }
         }
 

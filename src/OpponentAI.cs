@@ -71,42 +71,7 @@ public class OpponentAI : MonoBehaviour
 	 */
 	public IEnumerator ChangeFormation(int formIndex, float time)
 	{
-		float elapsedTime = 0.0f;
-		int side = -GlobalGameManager.isHome;
-		Vector3[] from = new Vector3[cpuTeam.Length];
-		Vector3[] to = new Vector3[cpuTeam.Length];
-
-		GlobalGameManager.isOpponentReady = false;
-
-		for (int i = 0; i < cpuTeam.Length; i++)
-		{
-			Vector3 place = FormationsManager.GetFormationPositions(formIndex, cpuTeam[i].GetComponent<OpponentUnitController>().unitIndex - 1);
-			from[i] = cpuTeam[i].transform.position;
-			to[i] = new Vector3(place.x * side, place.y, from[i].z);
-		}
-
-		while (elapsedTime < time)
-		{
-			elapsedTime += Time.deltaTime;
-			for (int i = 0; i < cpuTeam.Length; i++)
-			{
-				if (cpuTeam[i].GetComponent<OpponentUnitController>().isThisPlayerOff)
-					continue;
-				PlayerAI.StopPiece(cpuTeam[i]);
-				cpuTeam[i].transform.position = Vector3.Lerp(from[i], to[i], elapsedTime / time);
-			}
-			yield return null;
-		}
-
-		for (int i = 0; i < cpuTeam.Length; i++)
-		{
-			if (cpuTeam[i].GetComponent<OpponentUnitController>().isThisPlayerOff)
-				continue;
-			PlayerAI.StopPiece(cpuTeam[i]);
-			cpuTeam[i].transform.position = to[i];
-		}
-
-		GlobalGameManager.isOpponentReady = true;
+		return PlayerAI.WalkIntoFormation(cpuTeam, formIndex, time, -GlobalGameManager.isHome);
 	}
 
 	bool IsStillTurn()

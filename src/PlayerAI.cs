@@ -63,19 +63,31 @@ public class PlayerAI : MonoBehaviour
 	 */
 	public IEnumerator ChangeFormation(GameObject[] team, int formIndex, float time, int side)
 	{
-		bool isPlayerTwo = (team == player2Team);
+		return WalkIntoFormation(team, formIndex, time, side);
+	}
+
+	/**
+	 * The walk of ChangeFormation, which the CPU's pieces take too: player one's side marks the
+	 * player ready, player two's or the CPU's the opponent. A CPU piece sent off is left on its
+	 * way to the bench.
+	 */
+	public static IEnumerator WalkIntoFormation(GameObject[] team, int formIndex, float time, int side)
+	{
+		bool isPlayerOne = (team == playerTeam);
 		float elapsedTime = 0.0f;
 		Vector3[] from = new Vector3[team.Length];
 		Vector3[] to = new Vector3[team.Length];
 
-		if (isPlayerTwo)
-			GlobalGameManager.isOpponentReady = false;
-		else
+		if (isPlayerOne)
 			GlobalGameManager.isPlayerReady = false;
+		else
+			GlobalGameManager.isOpponentReady = false;
 
 		for (int i = 0; i < team.Length; i++)
 		{
-			Vector3 place = FormationsManager.GetFormationPositions(formIndex, team[i].GetComponent<PlayerControllerMulti>().unitIndex - 1);
+			OpponentUnitController cpu = team[i].GetComponent<OpponentUnitController>();
+			int unitIndex = cpu != null ? cpu.unitIndex : team[i].GetComponent<PlayerControllerMulti>().unitIndex;
+			Vector3 place = FormationsManager.GetFormationPositions(formIndex, unitIndex - 1);
 			from[i] = team[i].transform.position;
 			to[i] = new Vector3(place.x * side, place.y, from[i].z);
 		}
@@ -85,6 +97,8 @@ public class PlayerAI : MonoBehaviour
 			elapsedTime += Time.deltaTime;
 			for (int i = 0; i < team.Length; i++)
 			{
+				if (IsSentOff(team[i]))
+					continue;
 				StopPiece(team[i]);
 				team[i].transform.position = Vector3.Lerp(from[i], to[i], elapsedTime / time);
 			}
@@ -93,14 +107,22 @@ public class PlayerAI : MonoBehaviour
 
 		for (int i = 0; i < team.Length; i++)
 		{
+			if (IsSentOff(team[i]))
+				continue;
 			StopPiece(team[i]);
 			team[i].transform.position = to[i];
 		}
 
-		if (isPlayerTwo)
-			GlobalGameManager.isOpponentReady = true;
-		else
+		if (isPlayerOne)
 			GlobalGameManager.isPlayerReady = true;
+		else
+			GlobalGameManager.isOpponentReady = true;
+	}
+
+	static bool IsSentOff(GameObject piece)
+	{
+		OpponentUnitController cpu = piece.GetComponent<OpponentUnitController>();
+		return cpu != null && cpu.isThisPlayerOff;
 	}
 
 	/**

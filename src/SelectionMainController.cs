@@ -467,9 +467,11 @@ public class SelectionMainController : MonoBehaviour
 
 		if(FilesOperations.IsTGCompetitionsAvailable(currentIndex))
 		{
-			// This always stores player one's league, even when player two's panel is the one
-			// being drawn.
+			// Player one's league is stored on every draw; player two's under its own key, which
+			// SelectTG reads.
 			FilesOperations.SaveLastTeamsGroupUsed(tgPlayerOne.teamsGroupIndex);
+			if (!isPlayerOne)
+				PlayerPrefs.SetInt("Player2TeamGroup", tgPlayerTwo.teamsGroupIndex);
 		}
 	}
 
@@ -666,10 +668,13 @@ public class SelectionMainController : MonoBehaviour
 		currentImage.sprite = FormationsManager.GetFormationByIndex(currentIndex).formIcon;
 		currentName.text = FormationsManager.GetFormationByIndex(currentIndex).formName;
 
-		// Only an unlocked formation is saved. Play later uses the last saved one for player one.
+		// Only an unlocked formation is saved, each player's under its own key, which Play reads.
 		if(curNextButton.interactable)
 		{
-			FilesOperations.SaveLastFormationUsed(currentIndex);
+			if (isPlayerOne)
+				FilesOperations.SaveLastFormationUsed(currentIndex);
+			else
+				PlayerPrefs.SetInt("FormationPlayer2", currentIndex);
 		}
 	}
 

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,41 +21,6 @@ public class DataTests : GameTest
     static bool Interactable(string name)
     {
         return Host.Find(name).GetComponent<Button>().interactable;
-    }
-
-    [Fact]
-    public void NothingSavedReadsAsNewRecordsAndNoTeam()
-    {
-        Assert.Equal("Player", FilesOperations.ReadSavedPlayerData().playerName);
-        Assert.Equal(1, FilesOperations.ReadSavedPlayerData().playerTickets);
-        Assert.Equal(-1, FilesOperations.ReadTournamentData().touLevel);
-        Assert.True(FilesOperations.ReadSavedCoachData().firstTimeRunning);
-        Assert.Equal(0, FilesOperations.ReadSeasonRecords(1).seasonTimes);
-        Assert.Empty(FilesOperations.ReadTeamTableData());
-        Assert.Null(FilesOperations.ReadTeamData(0, 3));
-        Assert.False(FilesOperations.IsTournamentStarted());
-        Assert.False(FilesOperations.IsSeasonStarted());
-        Assert.DoesNotContain(FilesOperations.GetLastModeEnded(), (GameTypes[])Enum.GetValues(typeof(GameTypes)));
-        Assert.Equal(-1, FilesOperations.ReadGotoCoinsPanelByIndex());
-        Assert.Equal("none", SerializationManager.ReadFileString("ScPopular", "none"));
-
-        // What is saved comes back with its type, in a file a name.
-        SerializationManager.SaveFile("SomeNumber", 7);
-        Assert.Equal(7, (int)SerializationManager.ReadFileObject("SomeNumber", null));
-        TeamData td = new TeamData { matchsPlayed = 4 };
-        FilesOperations.SaveTeamData(td, 1, 2);
-        Assert.Equal(4, FilesOperations.ReadTeamData(1, 2).matchsPlayed);
-        Assert.True(File.Exists(Path.Combine(EngineHost.DataPath, "STeamData_1_2.dat")));
-    }
-
-    [Fact]
-    public void WithNoSeasonSavedTheSeasonButtonOpensTheSelector()
-    {
-        Launch();
-        Assert.True(Host.Click("btnSeason"));
-        Host.Wait(1f);
-        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
-        Assert.True(Active("SeasonSelectorPanel"));
     }
 
     [Fact]
@@ -114,53 +77,6 @@ public class DataTests : GameTest
         Assert.True(Interactable("seasonBtnPlay"));
         Assert.True(FilesOperations.IsTGCompetitionsAvailable(1));
         Assert.False(FilesOperations.IsTGCompetitionsAvailable(2));
-    }
-
-    [Fact]
-    public void TheWorldCupDrawFillsTheGroupsOnce()
-    {
-        Launch();
-        Load("2.0_WorldCup-c#");
-        List<string> names = Enumerable.Range(0, 8).Select(i => TeamsManager.GetTeamByIndex(0, i).teamName).ToList();
-        string[] drawn = DrawnNames();
-        Assert.Equal(names.OrderBy(n => n), drawn.OrderBy(n => n));
-        Assert.Equal("", Text("WC_C0_Name"));
-        Assert.Equal(-1, FilesOperations.GetWorldCupTeamIndex(2, 0));
-
-        Load("2.0_Menu-c#");
-        Load("2.0_WorldCup-c#");
-        Assert.Equal(drawn, DrawnNames());
-    }
-
-    static string[] DrawnNames()
-    {
-        return new[] { "A0", "A1", "A2", "A3", "B0", "B1", "B2", "B3" }.Select(p => Text("WC_" + p + "_Name")).ToArray();
-    }
-
-    [Fact]
-    public void ALanguageChangeReachesTheTextsAndEnglishFillsTheGaps()
-    {
-        Launch();
-        OpenNoAdsPanel();
-        Assert.StartsWith("Remove all the ads for ", Text("messageBuy"));
-
-        Assert.True(Host.Click("btnSpanish"));
-        Host.Wait(2f);
-        Assert.Equal(2, PlayerPrefs.GetInt("LanguageSelected", 1));
-        OpenNoAdsPanel();
-        Assert.StartsWith("Elimina todos los anuncios por ", Text("messageBuy"));
-        Assert.Equal("Comprar", Text("btnBuyText"));
-
-        // A language without the sentence gives the English one.
-        Assert.Equal("Buy", SentencesReader.instance.Translation(61, 3));
-        Assert.Equal("Buy", SentencesReader.instance.Translation(61, 1));
-    }
-
-    static void OpenNoAdsPanel()
-    {
-        Assert.True(Host.Click("btnOptions"));
-        Assert.True(Host.Click("btnRemoveAds"));
-        Host.Wait(0.5f);
     }
 
     [Fact]

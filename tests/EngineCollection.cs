@@ -23,6 +23,9 @@ public class EngineCollection
 /// </summary>
 public abstract class GameTest : IDisposable
 {
+    /// <summary>Soft coins after the first launch: 2,500 given, and the version 7.0 bonus of 5,000.</summary>
+    protected const int StartCoins = 7500;
+
     protected GameTest()
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
@@ -68,6 +71,55 @@ public abstract class GameTest : IDisposable
     protected static bool Logged(string part)
     {
         return EngineHost.Log.Any(l => l.Contains(part));
+    }
+
+    protected static Vector3 Pos(string name) { return Host.Find(name).transform.position; }
+
+    protected static bool WaitFor(Func<bool> condition, float seconds)
+    {
+        for (float t = 0f; t < seconds && !condition(); t += 0.02f)
+            EngineHost.Frame();
+        return condition();
+    }
+
+    protected static bool PlayerTurn()
+    {
+        return GlobalGameManager.playersTurn && PlayerControllerMulti.canShoot && GlobalGameManager.isPlayerReady
+            && GlobalGameManager.isOpponentReady && !GlobalGameManager.isChangingTurn
+            && !GlobalGameManager.shootHappened && !GlobalGameManager.goalHappened
+            && !Host.Find("GameController").GetComponent<GlobalGameManager>().anyFoul;
+    }
+
+    /// <summary>Drags back from the piece, away from TARGET, so the release shoots it toward TARGET.</summary>
+    protected static void Shoot(string piece, Vector3 target, float pull = 2.5f)
+    {
+        Vector3 p = Pos(piece);
+        Vector3 d = target - p;
+        d.z = 0f;
+        Vector3 back = p - d.normalized * pull;
+        Assert.True(Host.Drag(piece, back.x, back.y));
+    }
+
+    /// <summary>
+    /// A foul raised during the shot, as the referee hears it; waits for the restart and checks
+    /// the ball is on its spot when play resumes.
+    /// </summary>
+    protected static void FoulRestart(bool byPlayerOne)
+    {
+        EventManager.CallFoul(byPlayerOne);
+        GlobalGameManager gm = Host.Find("GameController").GetComponent<GlobalGameManager>();
+        Assert.True(WaitFor(() => !gm.anyFoul, 20f));
+        Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+    }
+
+    /// <summary>The pieces PREFIX1..5 stand on the places of formation FORM on SIDE (1 home, -1 mirrored).</summary>
+    protected static void InFormation(string prefix, int form, int side)
+    {
+        var places = Enumerable.Range(0, 5).Select(i => FormationsManager.GetFormationPositions(form, i))
+            .Select(p => (Math.Round(p.x * side, 2), Math.Round(p.y, 2))).OrderBy(p => p);
+        var pieces = Enumerable.Range(1, 5).Select(i => Pos(prefix + i))
+            .Select(p => (Math.Round(p.x, 2), Math.Round(p.y, 2))).OrderBy(p => p);
+        Assert.Equal(places, pieces);
     }
 
     /// <summary>The first bought team of league 0: the one the first launch gives.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -18,27 +19,11 @@ public class MatchTests : GameTest
 
     // ---- helpers ----
 
-    static Vector3 Pos(string name) { return Host.Find(name).transform.position; }
-
-    static bool WaitFor(Func<bool> condition, float seconds)
-    {
-        for (float t = 0f; t < seconds && !condition(); t += 0.02f)
-            EngineHost.Frame();
-        return condition();
-    }
-
-    /// <summary>The match has given its first turn.</summary>
+    /// <summary>The match has given its first turn (its private isGameStarted, which the inspector doesn't show).</summary>
     static bool Started()
     {
-        return Host.Get("GameController", "GlobalGameManager.isGameStarted") == "true";
-    }
-
-    static bool PlayerTurn()
-    {
-        return GlobalGameManager.playersTurn && PlayerControllerMulti.canShoot && GlobalGameManager.isPlayerReady
-            && GlobalGameManager.isOpponentReady && !GlobalGameManager.isChangingTurn
-            && !GlobalGameManager.shootHappened && !GlobalGameManager.goalHappened
-            && !Host.Find("GameController").GetComponent<GlobalGameManager>().anyFoul;
+        GlobalGameManager gm = Host.Find("GameController").GetComponent<GlobalGameManager>();
+        return (bool)typeof(GlobalGameManager).GetField("isGameStarted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gm);
     }
 
     static string Flags()
@@ -46,16 +31,6 @@ public class MatchTests : GameTest
         return "turn " + GlobalGameManager.playersTurn + " can " + PlayerControllerMulti.canShoot + " ready " + GlobalGameManager.isPlayerReady
             + GlobalGameManager.isOpponentReady + " changing " + GlobalGameManager.isChangingTurn + " shot " + GlobalGameManager.shootHappened
             + " goal " + GlobalGameManager.goalHappened + " scene " + EngineHost.SceneName + " t " + Text("timeLabel");
-    }
-
-    /// <summary>Drags back from the piece, away from TARGET, so the release shoots it toward TARGET.</summary>
-    static void Shoot(string piece, Vector3 target, float pull = 2.5f)
-    {
-        Vector3 p = Pos(piece);
-        Vector3 d = target - p;
-        d.z = 0f;
-        Vector3 back = p - d.normalized * pull;
-        Assert.True(Host.Drag(piece, back.x, back.y));
     }
 
     /// <summary>The ball put into the named goal trigger, as a shot that crossed the line.</summary>
@@ -160,7 +135,10 @@ public class MatchTests : GameTest
     {
         Assert.True(Host.Click("btnTwoPlayers"));
         Host.Wait(1f);
-        Config("leagueBtnSelectP1", "teamBtnFormationP1", "leagueBtnSelectP2", "teamBtnFormationP2", "btnPlay");
+        // Player one keeps the first formation (2-2); player two goes left to the other one held (1-2-1).
+        Config("leagueBtnSelectP1", "teamBtnFormationP1", "leagueBtnSelectP2", "teamBtnFormationP2", "formLeftArrowP2");
+        Assert.Equal("1-2-1", Text("formNameP2"));
+        Config("btnPlay");
         Host.Wait(1f);
         Assert.Equal("2.0_Game-c#", EngineHost.SceneName);
         Assert.False(Active("Opponent1"));
@@ -168,6 +146,8 @@ public class MatchTests : GameTest
         Assert.True(WaitFor(Started, 10f));
 
         Assert.True(WaitFor(PlayerTurn, 20f), Flags());
+        InFormation("Player", 0, 1);
+        InFormation("SecondPlayer", 4, -1);
         Shoot("Player4", Pos("Ball"));
         Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && !GlobalGameManager.isChangingTurn, 6f));
         // Player one's pieces can't move on player two's turn.
@@ -178,6 +158,11 @@ public class MatchTests : GameTest
         Shoot("SecondPlayer4", Pos("Ball"));
         Host.Wait(0.3f);
         Assert.NotEqual(p2, Pos("SecondPlayer4"));
+
+        // Player two's foul: its pieces walk back into the foul formation on their own half.
+        FoulRestart(false);
+        InFormation("SecondPlayer", 4, -1);
+        InFormation("Player", 0, 1);
         Assert.True(WaitFor(() => GlobalGameManager.playersTurn, 6f));
     }
 
@@ -303,6 +288,11 @@ public class MatchTests : GameTest
         Host.Wait(0.5f);
         Assert.Equal("1", Text("playerGoalsLabel"));
         Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+        // The ball is ready only once both sides have walked back into formation.
+        BallManager ball = Host.Find("Ball").GetComponent<BallManager>();
+        Assert.True(WaitFor(() => ball.isReadyToStart, 5f));
+        Assert.True(GlobalGameManager.isPlayerReady && GlobalGameManager.isOpponentReady);
+        Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
         // The conceding side kicks off.
         Assert.True(WaitFor(() => !GlobalGameManager.goalHappened, 10f));
         Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn, 5f));
@@ -355,13 +345,21 @@ public class MatchTests : GameTest
         }
         Host.Wait(1.5f);
         Assert.Equal(1, Player().pWon);
+        // The win pays the penalties reward, which reaches the coins in the menu.
+        Assert.Equal(GlobalConfiguration.penaltiesReward, Player().addedPlayerSoftCoins);
+        Assert.True(Host.Click("btnMultiFunction"));
+        Host.Wait(2f);
+        Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
+        Assert.Equal(StartCoins + GlobalConfiguration.penaltiesReward, Player().playerSoftCoins);
     }
 
     [Fact]
     public void FoulsUnderNoFoulsSendAPieceOff()
     {
         ToQuickMatch(GameRules.NoFouls);
+        GlobalGameManager gm = Host.Find("GameController").GetComponent<GlobalGameManager>();
         OpponentUnitController off = null;
+        int restarts = 0;
         for (int turn = 0; turn < 8 && off == null; turn++)
         {
             // On each CPU shot, a player's piece is put in the way of the moving piece.
@@ -370,21 +368,25 @@ public class MatchTests : GameTest
             OpponentUnitController shooter = Enumerable.Range(1, 5).Select(i => Host.Find("Opponent" + i))
                 .OrderByDescending(g => g.GetComponent<Rigidbody>().velocity.magnitude).First().GetComponent<OpponentUnitController>();
             Vector3 v = shooter.GetComponent<Rigidbody>().velocity;
-            int fouls = shooter.foulsCount;
             Host.Find("Player1").transform.position = shooter.transform.position + v.normalized * 1.25f;
-            if (WaitFor(() => shooter.foulsCount > fouls, 1f) && shooter.foulsCount >= GlobalConfiguration.foulsLimit)
-            {
-                Assert.True(WaitFor(() => Active("refCardLocker"), 0.5f));
-                string card = shooter.isThisPlayerOff ? "refRedCard" : "refYellowCard";
-                Assert.Equal(card, Host.Find("refCardImage").GetComponent<Image>().sprite.name);
-            }
+            WaitFor(() => gm.anyFoul, 1f);
             if (shooter.isThisPlayerOff)
                 off = shooter;
+            else if (gm.anyFoul)
+            {
+                // The restart: the ball is on its spot when play resumes, not pushed by the walk.
+                Assert.True(WaitFor(() => !gm.anyFoul, 20f));
+                Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+                restarts++;
+            }
             else
                 Assert.True(WaitFor(() => !GlobalGameManager.opponentsTurn, 15f));
         }
         Assert.NotNull(off);
+        Assert.True(restarts >= GlobalConfiguration.foulsLimit);
         Assert.True(off.foulsCount > GlobalConfiguration.foulsLimit);
+        Assert.True(WaitFor(() => Active("refCardLocker"), 0.5f));
+        Assert.Equal("refRedCard", Host.Find("refCardImage").GetComponent<Image>().sprite.name);
         Assert.False(off.GetComponent<Collider>().enabled);
         Host.Wait(4f);
         Assert.True(Pos(off.name).y < PitchBuilder.CenterY - PitchBuilder.HalfWidth);

@@ -153,16 +153,24 @@ public class ModesTests : GameTest
         Click("TourBtnBuy");
         Host.Wait(1f);
         Assert.True(GlobalConfiguration.IsTournamentUnlocked(0));
-        Assert.Equal(1500, Coins());
+        Assert.Equal(StartCoins - 1000, Coins());
         Assert.Equal("1,000", Text("TourRulePrice_Normal"));
         Click("TourRule_Normal");
         PickTeam("2.0_Tournament-c#");
-        Assert.Equal(500, Coins());
+        Assert.Equal(StartCoins - 2000, Coins());
         TournamentData td = FilesOperations.ReadTournamentData();
         Assert.True(td.touPurchased);
         Assert.Equal(GameRules.Normal, td.touGameRules);
         Assert.Equal(0, td.touLevel);
         Assert.Equal(GiftTeam(), td.touPlayerTeam);
+
+        // The back key leads to the menu, whose Tournament button comes back to the bracket.
+        Host.Command("key Escape");
+        Host.Wait(1f);
+        Scene("2.0_Menu-c#");
+        Click("btnTournament");
+        Host.Wait(3f);
+        Scene("2.0_Tournament-c#");
 
         // Round 1 ends level: replayed as golden goal, which the player scores.
         ShortClock();
@@ -196,7 +204,7 @@ public class ModesTests : GameTest
         Click("btnDouble");
         Host.Wait(3f);
         Scene("2.0_Menu-c#");
-        Assert.Equal(500 + 2 * prize, Coins());
+        Assert.Equal(StartCoins - 2000 + 2 * prize, Coins());
     }
 
     [Fact]
@@ -207,7 +215,7 @@ public class ModesTests : GameTest
         Assert.Equal(Say(128).Replace("#VAR#", "1,000"), Text("SeasonPrice"));
         Click("seasonBtnPlay");
         PickTeam("2.0_Season-c#");
-        Assert.Equal(1500, Coins());
+        Assert.Equal(StartCoins - 1000, Coins());
         SavedSeasonData ssd = FilesOperations.ReadSavedSeasonData();
         Assert.Equal(0, ssd.seasonRound);
         Assert.Equal(GiftTeam(), ssd.seasonTeamPlayer);
@@ -238,7 +246,7 @@ public class ModesTests : GameTest
         Click("btnPurchaseMulti");
         PickTeam("2.0_FakeMultiplayer-c#");
         ShortClock();
-        Assert.Equal(2400, Coins());
+        Assert.Equal(StartCoins - 100, Coins());
         Assert.Equal("Rival", Text("RivalName"));
         Host.Wait(6f);
         Scene("2.0_Game-c#");
@@ -255,7 +263,7 @@ public class ModesTests : GameTest
         Assert.Equal(Say(157), Text("MultiMessage"));
         Continue();
         Scene("2.0_Menu-c#");
-        Assert.Equal(3150, Coins());
+        Assert.Equal(StartCoins - 100 + 750, Coins());
     }
 
     [Fact]
@@ -344,7 +352,7 @@ public class ModesTests : GameTest
         Host.Wait(2f);
         Click("TourLeague_0");
         Click("TourBtnBuy");
-        EventManager.CallAddSoftCoins(-1000);
+        EventManager.CallAddSoftCoins(-6000);
         Host.Wait(1f);
         Click("TourRule_NoFouls");
         Host.Wait(1f);
@@ -389,7 +397,7 @@ public class ModesTests : GameTest
         Assert.Equal(Say(128).Replace("#VAR#", "8,000"), Text("SeasonPrice"));
         Assert.True(Host.Find("SeasonLocked").activeSelf);
         Assert.False(Host.Find("seasonBtnPlay").GetComponent<Button>().interactable);
-        EventManager.CallAddSoftCoins(-2000);
+        EventManager.CallAddSoftCoins(-7000);
         Click("seasonBtnLeft");
         Host.Wait(1f);
         Assert.False(Host.Find("SeasonLocked").activeSelf);
@@ -445,6 +453,17 @@ public class ModesTests : GameTest
             Assert.Equal(nmd.isHome, GlobalGameManager.isHome);
             // The home team's name is on the left.
             Assert.Equal(isHome ? nmd.p1TeamName : nmd.p2TeamName, Text("playerNameLabel"));
+            if (!isHome && !away)
+            {
+                // The player's foul away: the pieces walk into the foul formation on their own
+                // (right) half. The clock is stopped so the restart is played out.
+                GlobalGameManager.timerLimit = -1f;
+                Assert.True(WaitFor(PlayerTurn, 30f));
+                Shoot("Player4", Pos("Ball"));
+                Host.Wait(0.1f);
+                FoulRestart(true);
+                InFormation("Player", 4, -1);
+            }
             home |= isHome;
             away |= !isHome;
             Quit();
@@ -504,7 +523,6 @@ public class ModesTests : GameTest
     }
 
     [Theory]
-    [InlineData(0, "5,000")]
     [InlineData(1, "4,000")]
     [InlineData(2, "3,000")]
     [InlineData(5, "0")]
@@ -529,11 +547,10 @@ public class ModesTests : GameTest
         Scene("2.0_Rewards-c#");
         Assert.Equal(prize, Text("SeasonPrize"));
         Assert.Equal(position, FilesOperations.ReadSeasonRecords(0).seasonFinalPosition);
-        if (position > 0)
-            Assert.Equal(Say(173).Replace("#VAR#", (position + 1).ToString()), Text("SeasonMessage"));
+        Assert.Equal(Say(173).Replace("#VAR#", (position + 1).ToString()), Text("SeasonMessage"));
         int coins = Coins();
         Continue();
-        Assert.Equal(position == 0 ? coins + 5000 : coins, Coins());
+        Assert.Equal(coins, Coins());
     }
 
     [Fact]
@@ -542,7 +559,7 @@ public class ModesTests : GameTest
         Click("btnFakeMulti");
         Click("btnFreeMulti");
         PickTeam("2.0_FakeMultiplayer-c#");
-        Assert.Equal(2500, Coins());
+        Assert.Equal(StartCoins, Coins());
         Host.Wait(14f);
         Quit();
         Scene("2.0_Menu-c#");

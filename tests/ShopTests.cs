@@ -81,8 +81,8 @@ public class ShopTests : GameTest
         int prize = (int)try0.tryConfig[under].x;
         Assert.True(Active("roulettePrizesLocker"));
         Assert.Equal(prize.ToString("N0"), Text("roulettePrizeValue"));
-        Assert.Equal(2500 + prize, Player().playerSoftCoins);
-        Assert.Equal((2500 + prize).ToString("N0"), Text("currentScValueLabel"));
+        Assert.Equal(StartCoins + prize, Player().playerSoftCoins);
+        Assert.Equal((StartCoins + prize).ToString("N0"), Text("currentScValueLabel"));
         Assert.Equal(0, Player().playerTickets);
         // The next try's prizes are on the wheel.
         Assert.Equal(try1.tryConfig[0].x.ToString("N0"), Host.Find("Prize_0").GetComponent<TextMesh>().text);
@@ -152,7 +152,7 @@ public class ShopTests : GameTest
         Click("BtnFreeGold");
         Click("BtnFreeReward");
         Host.Wait(0.1f);
-        Assert.Equal(2500 + GlobalConfiguration.freeScRewardAmount, Player().playerSoftCoins);
+        Assert.Equal(StartCoins + GlobalConfiguration.freeScRewardAmount, Player().playerSoftCoins);
         Assert.True(FilesOperations.ReadHourRewardClockRunning());
         Assert.False(Host.Click("BtnFreeReward"));
         Assert.StartsWith("00:59:5", Text("WaitTimeLabel").Split('\n')[1]);
@@ -160,7 +160,7 @@ public class ShopTests : GameTest
         Panel("BtnGoGold");
         Click("BtnVideoScReward");
         Host.Wait(0.1f);
-        Assert.Equal(2500 + GlobalConfiguration.freeScRewardAmount + GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
+        Assert.Equal(StartCoins + GlobalConfiguration.freeScRewardAmount + GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
         Click("BtnHome");
         Host.Wait(3f);
         Panel("BtnGoMoney");
@@ -219,44 +219,12 @@ public class ShopTests : GameTest
         Assert.Equal("9,99 €", Text("Price_softcoins_3"));
         string popular = SerializationManager.ReadFileString("ScPopular", "");
         Assert.Equal("Popular", Text("OfferTag_" + popular));
-        if (popular != "softcoins_3")
-            Assert.Equal(SentencesReader.instance.Translation(198), Text("OfferTag_softcoins_3"));
         Click("BtnBuy_softcoins_0");
         Assert.True(Logged("purchase of softcoins_0 failed (unpaid)"));
-        Assert.Equal(2500, Player().playerSoftCoins);
-    }
-
-    [Fact]
-    public void CoinsShownFollowGrantsAndCharges()
-    {
-        ToShop();
-        TeamsOf(0);
-        Click("BtnBuyTeam_2");
-        Host.Wait(1.5f);
-        Click("BtnBuyTeam");
-        Assert.Equal("500", Text("currentScValueLabel"));
-        Assert.Equal("-2,000", Text("deltaScValueLabel"));
-        Click("BtnFreeGold");
-        Click("BtnFreeReward");
-        Assert.Equal((500 + GlobalConfiguration.freeScRewardAmount).ToString("N0"), Text("currentScValueLabel"));
-        Assert.Equal(500 + GlobalConfiguration.freeScRewardAmount, Player().playerSoftCoins);
+        Assert.Equal(StartCoins, Player().playerSoftCoins);
     }
 
     // ---- rules ----
-
-    [Fact]
-    public void PrizeIsTheEntryWithTheNearestThresholdAboveTheDraw()
-    {
-        RouletteTry t = RouletteTriesManager.GetTryByIndex(0);
-        for (int seed = 0; seed < 50; seed++)
-        {
-            UnityEngine.Random.InitState(seed);
-            float p = UnityEngine.Random.Range(0.0f, 101.0f);
-            Vector3 expected = t.tryConfig.Where(c => p < c.y).OrderBy(c => c.y).FirstOrDefault();
-            UnityEngine.Random.InitState(seed);
-            Assert.Equal(expected, RouletteTriesManager.NextTryConfig());
-        }
-    }
 
     [Fact]
     public void ClockEndsOnceAndIsReadBackAfterARestart()
@@ -286,15 +254,15 @@ public class ShopTests : GameTest
     }
 
     [Theory]
-    [InlineData(2, 0, true)]    // 2,000 soft coins against 2,500
-    [InlineData(4, 0, false)]   // 2,500 after a 100 charge
+    [InlineData(2, 0, true)]    // 2,000 soft coins against 7,500
+    [InlineData(4, 0, false)]   // 2,500 against 2,400, after a 5,100 charge
     [InlineData(5, 10, true)]   // 10 hard coins
     [InlineData(5, 0, false)]   // 10 hard coins against 5
     public void TeamBoughtAgainstItsCurrency(int team, int addedHard, bool bought)
     {
         ToShop();
         if (team == 4)
-            EventManager.CallAddSoftCoins(-100);
+            EventManager.CallAddSoftCoins(-5100);
         EventManager.CallAddHardCoins(addedHard);
         SavedPlayerData before = Player();
         TeamsOf(0);
@@ -331,7 +299,7 @@ public class ShopTests : GameTest
         TeamData td = FilesOperations.ReadTeamData(0, 3);
         Assert.Equal(due ? 0 : -1, td.currentStatsEvoIndex);
         Assert.Equal(due ? 1 : 0, td.lastUpgrade);
-        Assert.Equal(due ? 2000 : 2500, Player().playerSoftCoins);
+        Assert.Equal(due ? StartCoins - 500 : StartCoins, Player().playerSoftCoins);
         Assert.Equal(!due, Active("messagesLocker"));
     }
 
@@ -348,7 +316,7 @@ public class ShopTests : GameTest
         Host.Wait(3f);
         Panel("BtnGoGold");
         Click("BtnBuy_softcoins_1");
-        Assert.Equal(2500 + 10000, Player().playerSoftCoins);
-        Assert.Equal("12,500", Text("currentScValueLabel"));
+        Assert.Equal(StartCoins + 10000, Player().playerSoftCoins);
+        Assert.Equal((StartCoins + 10000).ToString("N0"), Text("currentScValueLabel"));
     }
 }

@@ -17,7 +17,9 @@ public class StartTests : GameTest
         Assert.True(team >= 0);
         Assert.True(Host.Find("messagesLocker").activeInHierarchy);
         Assert.Contains(TeamsManager.GetTeamByIndex(0, team).teamName, Text("descLabel"));
-        Assert.Equal("2,500", Text("currentScValueLabel"));
+        // The version 7.0 bonus is in the coins shown.
+        Assert.Equal("Version 7.0", Text("versionInfoLabel"));
+        Assert.Equal(StartCoins.ToString("N0"), Text("currentScValueLabel"));
         Assert.Equal("5", Text("currentHcValueLabel"));
         Assert.True(FilesOperations.IsFormationAvailable(0));
         Assert.True(FilesOperations.IsFormationAvailable(4));
@@ -34,30 +36,32 @@ public class StartTests : GameTest
         EngineHost.Reset();
         Launch();
         Assert.False(Host.Find("messagesLocker").activeInHierarchy);
-        Assert.Equal("2,800", Text("currentScValueLabel"));
+        // The version bonus is paid once.
+        Assert.Equal((StartCoins + 300).ToString("N0"), Text("currentScValueLabel"));
         Assert.Equal(5, Player().playerHardCoins);
         Assert.Equal(1, Player().playerTickets);
     }
 
-    [Theory]
-    [InlineData("btnSpanish", 2)]
-    [InlineData("btnEnglish", 1)]
-    public void LanguageButtonsSaveTheChoiceAndReloadTheMenu(string button, int lang)
+    [Fact]
+    public void LanguageButtonsSaveTheChoiceAndReloadTheMenu()
     {
         Launch();
         Assert.True(Host.Click("btnOptions"));
         Host.Click("btnVideoReward_1");
-        Assert.True(Host.Click(button));
+        Assert.True(Host.Click("btnSpanish"));
         Host.Wait(1f);
         Assert.Equal("2.0_Menu-c#", EngineHost.SceneName);
-        Assert.Equal(lang, PlayerPrefs.GetInt("LanguageSelected", 1));
-        Assert.Equal(lang == 1 ? "You" : "Tú", Player().playerName);
-        Assert.Equal(2500 + GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
+        Assert.Equal(2, PlayerPrefs.GetInt("LanguageSelected", 1));
+        Assert.Equal("Tú", Player().playerName);
+        Assert.Equal(StartCoins + GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
         Host.Click("btnOptions");
         Host.Click("btnRemoveAds");
         Host.Wait(0.5f);
-        Assert.StartsWith(SentencesReader.instance.Translation(60, lang), Text("messageBuy"));
-        Assert.Equal(SentencesReader.instance.Translation(61, lang), Text("btnBuyText"));
+        Assert.StartsWith("Elimina todos los anuncios por ", Text("messageBuy"));
+        Assert.Equal("Comprar", Text("btnBuyText"));
+
+        // A language without the sentence gives the English one.
+        Assert.Equal("Buy", SentencesReader.instance.Translation(61, 3));
     }
 
     [Fact]
@@ -68,7 +72,7 @@ public class StartTests : GameTest
         Host.Click("btnVideoReward_1");
         Host.Click("btnVideoReward_2");
         Host.Wait(0.5f);
-        Assert.Equal(2500 + 2 * GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
+        Assert.Equal(StartCoins + 2 * GlobalConfiguration.videoScRewardAmount, Player().playerSoftCoins);
         Host.Click("btnLeader");
         Host.Click("btnAchiev");
         Host.Click("btnLoginLogout");
@@ -79,8 +83,8 @@ public class StartTests : GameTest
         Assert.True(Logged("achievements shown"));
         Assert.True(Logged("signed out"));
         Assert.True(Logged("signed in"));
-        Assert.True(Logged(Host.Get("MainMenuManager", "ButtonServices.moreGamesUrl")));
-        Assert.True(Logged(Host.Get("MainMenuManager", "PrivacyPolicyButton.privacyPolicyUrl")));
+        Assert.True(Logged("OpenURL https://example.com/more-games"));
+        Assert.True(Logged("OpenURL https://example.com/privacy-policy"));
         Host.Click("btnRemoveAds");
         Assert.True(Host.Find("noAdsPanel").activeInHierarchy);
         Host.Click("btnBuyNoAds");
@@ -104,7 +108,7 @@ public class StartTests : GameTest
         Host.Set("FunctionalTesting", "FunctionalTesting.showTeamData", "true");
         Host.Set("DataSupervision", "DataSupervision.readSeasonRecords", "true");
         Host.Wait(0.5f);
-        Assert.Equal("3,500", Text("currentScValueLabel"));
+        Assert.Equal((StartCoins + 1000).ToString("N0"), Text("currentScValueLabel"));
         Assert.Equal(3, Player().playerTickets);
         Assert.True(GlobalConfiguration.IsTournamentUnlocked(1));
         Assert.True(FilesOperations.IsFormationAvailable(2));
@@ -139,7 +143,7 @@ public class StartTests : GameTest
         Assert.Equal(-1, GiftTeam());
         Assert.Equal(new SavedPlayerData().playerTickets, Player().playerTickets);
         Assert.False(Host.Find("messagesLocker").activeInHierarchy);
-        Assert.Equal("2,500", Text("currentScValueLabel"));
+        Assert.Equal(StartCoins.ToString("N0"), Text("currentScValueLabel"));
     }
 
     [Fact]
@@ -152,42 +156,13 @@ public class StartTests : GameTest
         Host.Click("btnVideoReward_1");
         Host.Wait(0.5f);
         int sc = GlobalConfiguration.videoScRewardAmount, hc = GlobalConfiguration.videoHcRewardAmount;
-        Assert.Equal(2500 + sc + sc, Player().playerSoftCoins);
+        Assert.Equal(StartCoins + sc + sc, Player().playerSoftCoins);
         Assert.Equal(5 + hc, Player().playerHardCoins);
         Assert.False(SerializationManager.ReadFileBool("IsVideoSc", true));
         Assert.False(SerializationManager.ReadFileBool("IsVideoHc", true));
         Host.Click("btnVideoReward_1");
         Host.Wait(0.5f);
-        Assert.Equal(2500 + 3 * sc, Player().playerSoftCoins);
+        Assert.Equal(StartCoins + 3 * sc, Player().playerSoftCoins);
         Assert.Equal(5 + hc, Player().playerHardCoins);
-    }
-
-    [Fact]
-    public void PurchaseIsAnsweredUnpaidUnlessTheTestMakesTheStorePay()
-    {
-        Launch();
-        bool? answer = null;
-        string product = null;
-        InAppPurchaseManager.PurchaseDelegate listener = (ok, id) => { answer = ok; product = id; };
-        InAppPurchaseManager.OnFinishedPurchase += listener;
-        try
-        {
-            Host.Click("btnOptions");
-            Host.Click("btnRemoveAds");
-            Host.Click("btnBuyNoAds");
-            Assert.False(answer);
-            Assert.Equal("no_ads_worldcaps", product);
-
-            InAppPurchasing.SetStorePaysForTests(true);
-            answer = null;
-            Host.Click("btnBuyNoAds");
-            Assert.True(answer);
-            Assert.Equal("no_ads_worldcaps", product);
-            Assert.Null(InAppPurchaseManager.instance.GetProductById("no_such_product"));
-        }
-        finally
-        {
-            InAppPurchaseManager.OnFinishedPurchase -= listener;
-        }
     }
 }

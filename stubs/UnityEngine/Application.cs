@@ -13,7 +13,8 @@ namespace UnityEngine
         public static string persistentDataPath { get { return EngineHost.DataPath; } }
         public static RuntimePlatform platform { get { return EngineHost.Platform; } }
         public static NetworkReachability internetReachability { get { return EngineHost.Reachability; } }
-        public static string version { get { return "1.0"; } }
+        /** The build's Version (Directory.Build.props), as major.minor. */
+        public static string version { get { return typeof(Application).Assembly.GetName().Version.ToString(2); } }
 
         public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
     }

@@ -82,6 +82,9 @@ namespace UnityEngine
             Input.pressed = pressed;
         }
 
+        /** Presses KEY (Mouse1: the right button) for the next frame. */
+        public static void PressKey(KeyCode key) { Input.key = key; }
+
         /** Every live object, active or not. */
         public static IEnumerable<GameObject> AllObjects() { return Engine.LiveObjects(); }
 
