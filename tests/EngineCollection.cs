@@ -87,7 +87,7 @@ public abstract class GameTest : IDisposable
         return GlobalGameManager.playersTurn && PlayerControllerMulti.canShoot && GlobalGameManager.isPlayerReady
             && GlobalGameManager.isOpponentReady && !GlobalGameManager.isChangingTurn
             && !GlobalGameManager.shootHappened && !GlobalGameManager.goalHappened
-            && !Host.Find("GameController").GetComponent<GlobalGameManager>().anyFoul;
+            && !Match().anyFoul;
     }
 
     /// <summary>Drags back from the piece, away from TARGET, so the release shoots it toward TARGET.</summary>
@@ -100,14 +100,17 @@ public abstract class GameTest : IDisposable
         Assert.True(Host.Drag(piece, back.x, back.y));
     }
 
-    /// <summary>
-    /// A foul raised during the shot, as the referee hears it; waits for the restart and checks
-    /// the ball is on its spot when play resumes.
-    /// </summary>
-    protected static void FoulRestart(bool byPlayerOne)
+    protected static GlobalGameManager Match()
     {
-        EventManager.CallFoul(byPlayerOne);
-        GlobalGameManager gm = Host.Find("GameController").GetComponent<GlobalGameManager>();
+        return UnityEngine.Object.FindObjectOfType<GlobalGameManager>();
+    }
+
+    /// <summary>
+    /// Waits for the restart after a foul and checks the ball is on its spot when play resumes.
+    /// </summary>
+    protected static void RestartedWithTheBallOnItsSpot()
+    {
+        GlobalGameManager gm = Match();
         Assert.True(WaitFor(() => !gm.anyFoul, 20f));
         Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
     }

@@ -22,8 +22,7 @@ public class MatchTests : GameTest
     /// <summary>The match has given its first turn (its private isGameStarted, which the inspector doesn't show).</summary>
     static bool Started()
     {
-        GlobalGameManager gm = Host.Find("GameController").GetComponent<GlobalGameManager>();
-        return (bool)typeof(GlobalGameManager).GetField("isGameStarted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(gm);
+        return (bool)typeof(GlobalGameManager).GetField("isGameStarted", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Match());
     }
 
     static string Flags()
@@ -160,7 +159,8 @@ public class MatchTests : GameTest
         Assert.NotEqual(p2, Pos("SecondPlayer4"));
 
         // Player two's foul: its pieces walk back into the foul formation on their own half.
-        FoulRestart(false);
+        EventManager.CallFoul(false);
+        RestartedWithTheBallOnItsSpot();
         InFormation("SecondPlayer", 4, -1);
         InFormation("Player", 0, 1);
         Assert.True(WaitFor(() => GlobalGameManager.playersTurn, 6f));
@@ -357,7 +357,7 @@ public class MatchTests : GameTest
     public void FoulsUnderNoFoulsSendAPieceOff()
     {
         ToQuickMatch(GameRules.NoFouls);
-        GlobalGameManager gm = Host.Find("GameController").GetComponent<GlobalGameManager>();
+        GlobalGameManager gm = Match();
         OpponentUnitController off = null;
         int restarts = 0;
         for (int turn = 0; turn < 8 && off == null; turn++)
@@ -375,8 +375,7 @@ public class MatchTests : GameTest
             else if (gm.anyFoul)
             {
                 // The restart: the ball is on its spot when play resumes, not pushed by the walk.
-                Assert.True(WaitFor(() => !gm.anyFoul, 20f));
-                Assert.Equal(GlobalGameManager.ballStartingPosition, Pos("Ball"));
+                RestartedWithTheBallOnItsSpot();
                 restarts++;
             }
             else

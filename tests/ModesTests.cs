@@ -57,11 +57,6 @@ public class ModesTests : GameTest
         Scene(next);
     }
 
-    static GlobalGameManager Match()
-    {
-        return UnityEngine.Object.FindObjectOfType<GlobalGameManager>();
-    }
-
     /// <summary>A goal, as the goal trigger reports it; waits for the restart.</summary>
     static void Goal(string side)
     {
@@ -461,7 +456,8 @@ public class ModesTests : GameTest
                 Assert.True(WaitFor(PlayerTurn, 30f));
                 Shoot("Player4", Pos("Ball"));
                 Host.Wait(0.1f);
-                FoulRestart(true);
+                EventManager.CallFoul(true);
+                RestartedWithTheBallOnItsSpot();
                 InFormation("Player", 4, -1);
             }
             home |= isHome;
