@@ -77,6 +77,7 @@ public class PlayerAI : MonoBehaviour
 		float elapsedTime = 0.0f;
 		Vector3[] from = new Vector3[team.Length];
 		Vector3[] to = new Vector3[team.Length];
+		OpponentUnitController[] cpu = new OpponentUnitController[team.Length];
 
 		if (isPlayerOne)
 			GlobalGameManager.isPlayerReady = false;
@@ -85,8 +86,8 @@ public class PlayerAI : MonoBehaviour
 
 		for (int i = 0; i < team.Length; i++)
 		{
-			OpponentUnitController cpu = team[i].GetComponent<OpponentUnitController>();
-			int unitIndex = cpu != null ? cpu.unitIndex : team[i].GetComponent<PlayerControllerMulti>().unitIndex;
+			cpu[i] = team[i].GetComponent<OpponentUnitController>();
+			int unitIndex = cpu[i] != null ? cpu[i].unitIndex : team[i].GetComponent<PlayerControllerMulti>().unitIndex;
 			Vector3 place = FormationsManager.GetFormationPositions(formIndex, unitIndex - 1);
 			from[i] = team[i].transform.position;
 			to[i] = new Vector3(place.x * side, place.y, from[i].z);
@@ -97,7 +98,7 @@ public class PlayerAI : MonoBehaviour
 			elapsedTime += Time.deltaTime;
 			for (int i = 0; i < team.Length; i++)
 			{
-				if (IsSentOff(team[i]))
+				if (cpu[i] != null && cpu[i].isThisPlayerOff)
 					continue;
 				StopPiece(team[i]);
 				team[i].transform.position = Vector3.Lerp(from[i], to[i], elapsedTime / time);
@@ -107,7 +108,7 @@ public class PlayerAI : MonoBehaviour
 
 		for (int i = 0; i < team.Length; i++)
 		{
-			if (IsSentOff(team[i]))
+			if (cpu[i] != null && cpu[i].isThisPlayerOff)
 				continue;
 			StopPiece(team[i]);
 			team[i].transform.position = to[i];
@@ -117,12 +118,6 @@ public class PlayerAI : MonoBehaviour
 			GlobalGameManager.isPlayerReady = true;
 		else
 			GlobalGameManager.isOpponentReady = true;
-	}
-
-	static bool IsSentOff(GameObject piece)
-	{
-		OpponentUnitController cpu = piece.GetComponent<OpponentUnitController>();
-		return cpu != null && cpu.isThisPlayerOff;
 	}
 
 	/**
