@@ -50,11 +50,12 @@ public class MoneyManager : MonoBehaviour
 		// This is the only place the flag is set, and it is set to false, so LaunchMessage returns
 		// early.
 		hasToLaunchMessage = false;
-		if(spd.addedPlayerSoftCoins != 0)
+		// Only the currencies this instance shows are applied; the others wait for their own.
+		if(currentScValueLabel != null && spd.addedPlayerSoftCoins != 0)
 		{
 			SoftCoinsValueChanges();
 		}
-		if(spd.addedPlayerHardCoins != 0)
+		if(currentHcValueLabel != null && spd.addedPlayerHardCoins != 0)
 		{
 			HardCoinsValueChanges();
 		}

@@ -145,7 +145,7 @@ public class RewardsManager : MonoBehaviour
 
                 touRewardGroup.gameObject.SetActive(true);
                 // Every branch leaves tmpAudio set before PlayAudio fires two seconds later; the
-                // season branch sets it only on a loss.
+                // season branch changes it to the defeat sound on a loss.
                 Invoke("PlayAudio", 2);
                 // Returning here skips the fallback that reloads the menu; an ended-mode file
                 // without a finished tournament falls through to it.
@@ -158,8 +158,9 @@ public class RewardsManager : MonoBehaviour
             // A season that has not ended shows nothing here and drops through to the menu reload.
             if (ssd != null && ssd.seasonEnded)
             {
-                winnerTeamIcon.sprite = TeamsManager.GetTeamIcon(ssd.seasonTeamGroup, ssd.seasonTeamWinner);
+                winnerTeamIcon.sprite = TeamsManager.GetTeamIcon(ssd.seasonTeamGroup == -1 ? nmd.p1TeamGroup : ssd.seasonTeamGroup, ssd.seasonTeamWinner);
                 touRewardGroup.gameObject.SetActive(false);
+                tmpAudio = victorySound;
                 ProcessRecords();
                 seaRewardGroup.gameObject.SetActive(true);
                 Invoke("PlayAudio", 2);
@@ -177,6 +178,7 @@ public class RewardsManager : MonoBehaviour
             // Only soft coins are set for simulated matches, so prizeHc stays 0 and Claim grants
             // no hard coins.
             prizeSc = GlobalConfiguration.multiMatchReward;
+            tmpAudio = victorySound;
             Invoke("PlayAudio", 2);
             return;
         }
@@ -243,7 +245,6 @@ public class RewardsManager : MonoBehaviour
     private void ProcessRecords()
     {
         ssd = FilesOperations.ReadSavedSeasonData();
-        sr = FilesOperations.ReadSeasonRecords(ssd.seasonTeamGroup);
         // A group of -1 means none was saved; the match data group is written back so later reads
         // use it.
         if (ssd.seasonTeamGroup == -1)
@@ -254,6 +255,7 @@ public class RewardsManager : MonoBehaviour
             ssd = FilesOperations.ReadSavedSeasonData();
         }
 
+        sr = FilesOperations.ReadSeasonRecords(ssd.seasonTeamGroup);
         // A -1 team or group falls back to the current match data values.
         sr.seasonTeamsGroup = ssd.seasonTeamGroup == -1 ? nmd.p1TeamGroup : ssd.seasonTeamGroup;
         sr.seasonTeam = ssd.seasonTeamPlayer == -1 ? nmd.p1Team : ssd.seasonTeamPlayer;
@@ -315,11 +317,10 @@ public class RewardsManager : MonoBehaviour
 
     private void ProcessTrophies()
     {
-        // Reads records by the match data group, which matches the group saved just before only
-        // when the two agree.
-        sr = FilesOperations.ReadSeasonRecords(nmd.p1TeamGroup);
-        winnerTeamIcon.sprite = TeamsManager.GetTeamIcon(sr.seasonTeamsGroup, sr.seasonTeam);
-        if (sr.seasonTeam == nmd.p1Team)
+        // Reads back the records of the season's group, saved just before.
+        sr = FilesOperations.ReadSeasonRecords(ssd.seasonTeamGroup);
+        winnerTeamIcon.sprite = TeamsManager.GetTeamIcon(sr.seasonTeamsGroup, ssd.seasonTeamWinner);
+        if (ssd.seasonTeamWinner == sr.seasonTeam)
         {
             rewardsMessage.text = SentencesReader.instance.Translation(172, -1);
             GameServicesManager.instance.SubmitScore("Leagues", 1);
@@ -335,9 +336,9 @@ public class RewardsManager : MonoBehaviour
                 }
             }
 
-            // The #VAR# placeholder in the translated sentence is replaced with the position.
+            // The #VAR# placeholder in the translated sentence is replaced with the place, from 1.
             rewardsMessage.text =
-                SentencesReader.instance.Translation(173, -1).Replace("#VAR#", posIndex.ToString());
+                SentencesReader.instance.Translation(173, -1).Replace("#VAR#", (posIndex + 1).ToString());
         }
 
         tglSeasonWinner.isOn = sr.seasonWinnerBall;

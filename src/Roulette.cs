@@ -79,9 +79,9 @@ public class Roulette : MonoBehaviour
 
         Debug.Log ("Fuerza: " + luck.ToString ());
 
-        // The push is along negative x at the stopper position, scaled by 1000: a luck of 0.5
-        // gives a force of -500.
-        thisRgbd.AddForceAtPosition (Vector3.right * luck * -1000.0f, forcePos);
+        // The push is along negative x at the stopper position (taken to world space), scaled by
+        // 1000: a luck of 0.5 gives a force of -500.
+        thisRgbd.AddForceAtPosition (Vector3.right * luck * -1000.0f, transform.TransformPoint (forcePos));
 
         // The stop check starts after 0.5 s, so LateUpdate does not see a wheel that has not
         // started turning yet.

@@ -56,6 +56,8 @@ public class RouletteLights : MonoBehaviour
     {
         EventManager.OnRouletteStarts -= BeginOfTry;
         EventManager.OnRouletteEnds -= EndOfTry;
+        // OnEnable starts the idle blink again.
+        CancelInvoke ("WaitingForSpin");
     }
 
     void WaitingForSpin ()

@@ -97,7 +97,7 @@ public class SeasonRewardsManager : MonoBehaviour {
 				}
 			}
 
-			rewardsMessage.text = SentencesReader.instance.Translation (173).Replace ("#VAR#", posIndex.ToString ());
+			rewardsMessage.text = SentencesReader.instance.Translation (173).Replace ("#VAR#", (posIndex + 1).ToString ());
 		}
 
 		tglSeasonWinner.isOn = ssd.seasonTeamPlayer == ssd.seasonTeamWinner;

@@ -98,8 +98,9 @@ public class SeasonTable : MonoBehaviour {
 				minGA = minGA_tmp;
 			}
 
+			// A team that won all 14 rounds keeps the award through the rows after it.
 			_ssd.seasonTeamWinAllMatches = _ssd.seasonTeamWinAllMatches != nmd.p1Team && 
-							lttd [i].win == 8 ? lttd [i].teamIndex : -1;
+							lttd [i].win == 14 ? lttd [i].teamIndex : _ssd.seasonTeamWinAllMatches;
 
 			maxPoints_tmp = lttd [i].points;
 			// The sort ranks teams by points and then by goal difference. On equal points, the

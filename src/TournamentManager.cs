@@ -63,6 +63,8 @@ public class TournamentManager : MonoBehaviour {
 
 	void OnEnable()
 	{
+		// Awake loaded no data when it sent the scene back to the logo.
+		if (td == null) return;
 		SetupTournamentRound();
 
 		//Adding events to UI elements.
@@ -292,6 +294,8 @@ public class TournamentManager : MonoBehaviour {
 	private void RestartTournament() {
 		td.touEnded = false;
 		td.touTeams = new List<int> ();
+		td.touSecondRoundTeams = new List<int> ();
+		td.touFinalRoundTeams = new List<int> ();
 		// Level -1 makes the next load build a new bracket.
 		td.touLevel = -1;
 		FilesOperations.SaveTournamentData (td);

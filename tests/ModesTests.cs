@@ -312,6 +312,12 @@ public class ModesTests : GameTest
         Assert.Equal(td.touSecondRoundTeams[1], FilesOperations.ReadNextMatchData().p2Team);
         Assert.True(Host.Find("Tour4_3").activeInHierarchy);
         Assert.True(Host.Find("btnStart").GetComponent<Button>().interactable);
+
+        // A restart draws a new bracket of the same size.
+        Host.Find("TournamentManager").SendMessage("RestartTournament");
+        Host.Wait(2f);
+        td = FilesOperations.ReadTournamentData();
+        Assert.Equal(new[] { 8, 4, 2 }, new[] { td.touTeams.Count, td.touSecondRoundTeams.Count, td.touFinalRoundTeams.Count });
     }
 
     [Fact]
@@ -473,11 +479,11 @@ public class ModesTests : GameTest
     {
         StartSeason();
         int player = GiftTeam();
-        // As the table stands before the last round: the player leads on points and goals.
+        // As the table stands before the last round: the player has won every match and leads on goals.
         List<TeamTableData> table = new List<TeamTableData>();
         for (int i = 0; i < 8; i++)
             table.Add(i == player
-                ? new TeamTableData { teamIndex = i, win = 12, lose = 1, points = 36, goalsFor = 40, goalsAg = 2, goalsDif = 38 }
+                ? new TeamTableData { teamIndex = i, win = 13, points = 39, goalsFor = 40, goalsAg = 2, goalsDif = 38 }
                 : new TeamTableData { teamIndex = i, win = 4, lose = 9, points = 12, goalsFor = 10, goalsAg = 30, goalsDif = -20 });
         FilesOperations.SaveTeamTableData(table);
         SavedSeasonData ssd = FilesOperations.ReadSavedSeasonData();
@@ -498,6 +504,7 @@ public class ModesTests : GameTest
         Assert.Equal(player, ssd.seasonTeamWinner);
         Assert.Equal(player, ssd.seasonTeamGoaler);
         Assert.Equal(player, ssd.seasonTeamDefender);
+        Assert.Equal(player, ssd.seasonTeamWinAllMatches);
         Host.Wait(3f);
         Scene("2.0_Rewards-c#");
         Assert.Equal(Say(172), Text("SeasonMessage"));
@@ -505,6 +512,7 @@ public class ModesTests : GameTest
         Assert.Equal(Say(82), Text("btnMultiFunctionLabel"));
         Assert.True(Host.Find("tglSeasonWinner").GetComponent<Toggle>().isOn);
         Assert.True(Host.Find("tglDefender").GetComponent<Toggle>().isOn);
+        Assert.True(Host.Find("tglWinAllMatches").GetComponent<Toggle>().isOn);
         int coins = Coins();
         Continue();
         Scene("2.0_Menu-c#");
@@ -544,9 +552,42 @@ public class ModesTests : GameTest
         Assert.Equal(prize, Text("SeasonPrize"));
         Assert.Equal(position, FilesOperations.ReadSeasonRecords(0).seasonFinalPosition);
         Assert.Equal(Say(173).Replace("#VAR#", (position + 1).ToString()), Text("SeasonMessage"));
+        Assert.False(Logged("reported to Leagues"));
         int coins = Coins();
         Continue();
         Assert.Equal(coins, Coins());
+    }
+
+    [Fact]
+    public void SeasonRewards_TheSeasonsGroupAfterAMatchInAnotherLeague()
+    {
+        FilesOperations.SaveSavedSeasonData(new SavedSeasonData
+        {
+            seasonEnded = true, seasonTeamGroup = 0, seasonTeamPlayer = GiftTeam(), seasonTeamWinner = GiftTeam()
+        });
+        FilesOperations.SetLastModeEnded(GameTypes.Season);
+        NextMatchData nmd = FilesOperations.ReadNextMatchData();
+        nmd.p1TeamGroup = 1;
+        FilesOperations.SaveNextMatchData(nmd);
+        Click("btnSeason");
+        Host.Wait(2f);
+        Scene("2.0_Rewards-c#");
+        Assert.Equal(Say(172), Text("SeasonMessage"));
+        Assert.True(Host.Find("tglSeasonWinner").GetComponent<Toggle>().isOn);
+    }
+
+    [Fact]
+    public void SeasonRewards_ASeasonSavedWithoutItsGroupAddsToThatGroupsRecords()
+    {
+        FilesOperations.SaveSeasonRecords(0, new SeasonRecords { seasonTimes = 2, winMatches = 20 });
+        FilesOperations.SaveSavedSeasonData(new SavedSeasonData { seasonEnded = true, seasonTeamPlayer = GiftTeam(), seasonTeamWinner = GiftTeam() });
+        FilesOperations.SetLastModeEnded(GameTypes.Season);
+        Click("btnSeason");
+        Host.Wait(2f);
+        Scene("2.0_Rewards-c#");
+        SeasonRecords sr = FilesOperations.ReadSeasonRecords(0);
+        Assert.Equal(3, sr.seasonTimes);
+        Assert.Equal(20, sr.winMatches);
     }
 
     [Fact]

@@ -89,6 +89,17 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void RouletteSpinTurnsTheSameWayWithTheWheelAwayFromTheOrigin()
+    {
+        Launch();
+        Host.Find("RouletteWheel").transform.position = new Vector3(0f, 5f, 0f);
+        Click("btnRoulette");
+        Click("btnSpin");
+        Host.Wait(1f);
+        Assert.True(Host.Find("Wheel").GetComponent<Rigidbody>().angularVelocity.z > 0f);
+    }
+
+    [Fact]
     public void TicketsBoughtWithHardCoinsOrRefusedWithTheWayToTheShop()
     {
         Launch();
@@ -168,6 +179,25 @@ public class ShopTests : GameTest
         Host.Wait(0.1f);
         Assert.Equal(5 + GlobalConfiguration.videoHcRewardAmount, Player().playerHardCoins);
         Assert.Equal((5 + GlobalConfiguration.videoHcRewardAmount).ToString(), Text("currentHcValueLabel"));
+    }
+
+    [Fact]
+    public void AHardCoinsOnlyCounterAppliesItsPendingAmountAndLeavesTheSoftOne()
+    {
+        Launch();
+        SavedPlayerData spd = Player();
+        spd.addedPlayerSoftCoins = 100;
+        spd.addedPlayerHardCoins = 3;
+        FilesOperations.SavePlayerData(spd);
+        GameObject go = new GameObject("HardCoinsCounter");
+        go.SetActive(false);
+        MoneyManager hard = go.AddComponent<MoneyManager>();
+        hard.currentHcValueLabel = Host.Add<Text>("hcLabel", go);
+        hard.deltaHcValueLabel = Host.Add<Text>("hcDelta", go);
+        go.SetActive(true);
+        Host.Wait(2f);
+        Assert.Equal(5 + 3, Player().playerHardCoins);
+        Assert.Equal(100, Player().addedPlayerSoftCoins);
     }
 
     [Fact]

@@ -93,7 +93,7 @@ namespace UnityEngine
         public Vector3 forward { get { return rotation * Vector3.forward; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
 
-        internal Vector3 TransformPoint(Vector3 p)
+        public Vector3 TransformPoint(Vector3 p)
         {
             Vector3 w = localRot * Vector3.Scale(localScl, p) + localPos;
             return parentT != null ? parentT.TransformPoint(w) : w;
