@@ -251,29 +251,32 @@ public class SelectionMainController : MonoBehaviour
 
 		btnReset.onClick.RemoveListener(Reset);
 
-		leagueLeftArrowP1.onClick.RemoveListener(() => { NextLeague(true, false); });
-		leagueRightArrowP1.onClick.RemoveListener(() => { NextLeague(true, true); });
+		leagueLeftArrowP1.onClick.RemoveAllListeners();
+		leagueRightArrowP1.onClick.RemoveAllListeners();
 
-		leagueLeftArrowP2.onClick.RemoveListener(() => { NextLeague(false, false); });
-		leagueRightArrowP2.onClick.RemoveListener(() => { NextLeague(false, true); });
+		leagueLeftArrowP2.onClick.RemoveAllListeners();
+		leagueRightArrowP2.onClick.RemoveAllListeners();
 
-		leagueBtnSelectP1.onClick.RemoveListener(() => { SelectTG(true); });
-		leagueBtnSelectP2.onClick.RemoveListener(() => { SelectTG(false); });
+		leagueBtnSelectP1.onClick.RemoveAllListeners();
+		leagueBtnSelectP2.onClick.RemoveAllListeners();
 
-		teamLeftArrowP1.onClick.RemoveListener(() => { NextTeam(true, false); });
-		teamRightArrowP1.onClick.RemoveListener(() => { NextTeam(true, true); });
+		teamLeftArrowP1.onClick.RemoveAllListeners();
+		teamRightArrowP1.onClick.RemoveAllListeners();
 
-		teamLeftArrowP2.onClick.RemoveListener(() => { NextTeam(false, false); });
-		teamRightArrowP2.onClick.RemoveListener(() => { NextTeam(false, true); });
+		teamLeftArrowP2.onClick.RemoveAllListeners();
+		teamRightArrowP2.onClick.RemoveAllListeners();
 
-		teamBtnFormationP1.onClick.RemoveListener(() => { SelectTeam(true); });
-		teamBtnFormationP2.onClick.RemoveListener(() => { SelectTeam(false); });
+		teamBtnFormationP1.onClick.RemoveAllListeners();
+		teamBtnFormationP2.onClick.RemoveAllListeners();
 
-		formLeftArrowP1.onClick.RemoveListener(() => { NextFormation(true, false); });
-		formRightArrowP1.onClick.RemoveListener(() => { NextFormation(true, true); });
+		formLeftArrowP1.onClick.RemoveAllListeners();
+		formRightArrowP1.onClick.RemoveAllListeners();
 
-		formLeftArrowP2.onClick.RemoveListener(() => { NextFormation(false, false); });
-		formRightArrowP2.onClick.RemoveListener(() => { NextFormation(false, true); });
+		formLeftArrowP2.onClick.RemoveAllListeners();
+		formRightArrowP2.onClick.RemoveAllListeners();
+
+		stadLeftArrow.onClick.RemoveAllListeners();
+		stadRightArrow.onClick.RemoveAllListeners();
 
 		btnPlay.onClick.RemoveListener(Play);
 	}
@@ -313,8 +316,8 @@ public class SelectionMainController : MonoBehaviour
 		currentImage = leagueImageP2;
 		currentName = leagueNameP2;
 
-		// Player two starts from player one's league. Only the team index comes from p2Team.
-		tgPlayerTwo = TeamsGroupsManager.GetTeamsGroupByIndex(matchData.p1TeamGroup);
+		// Player two starts from its own saved league, which p2Team indexes.
+		tgPlayerTwo = TeamsGroupsManager.GetTeamsGroupByIndex(matchData.p2TeamGroup);
 		tdPlayerTwo = FilesOperations.ReadTeamData(tgPlayerTwo.teamsGroupIndex, matchData.p2Team);
 
 		currentImage.sprite = tgPlayerTwo.teamsGroupIcon;
@@ -431,6 +434,8 @@ public class SelectionMainController : MonoBehaviour
 		// the last saved league, and for player two it is 0.
 		curSelection = isPlayerOne ? FilesOperations.ReadLastTeamsGroupUsed() : 0;
 
+		// Each player's arrows go on from the league that player's panel shows.
+		currentIndex = isPlayerOne ? tgPlayerOne.teamsGroupIndex : tgPlayerTwo.teamsGroupIndex;
 		currentIndex = isRight ? currentIndex + 1 : currentIndex - 1;
 
 		// The index wraps at both ends. With 5 leagues, right from 4 gives 0 and left from 0 gives
@@ -510,9 +515,9 @@ public class SelectionMainController : MonoBehaviour
 		StartCoroutine(FadeOut(fadeOutGroup));
 		StartCoroutine(FadeIn(fadeInGroup));
 
-		// Only a selection made through player one's panel lets Play pick a random opponent.
-		// Choosing through player two's panel keeps player two's own pick.
-		randomizeOpponent = isPlayerOne ? true : false;
+		// Play may pick a random opponent only while player two's panel has chosen nothing. Once
+		// it has, player two's own pick is kept, even if player one confirms afterwards.
+		randomizeOpponent = isPlayerOne ? randomizeOpponent : false;
 	}
 
 	void NextTeam(bool isPlayerOne, bool isRight)
@@ -688,9 +693,9 @@ public class SelectionMainController : MonoBehaviour
 		currentImage = stadIcon;
 		currentName = stadName;
 
-		// The stadium index lives in prefs rather than in currentIndex, so it survives the team
-		// and league screens overwriting currentIndex.
-		currentIndex = PlayerPrefs.GetInt("StadiumSelected", 0);
+		// The stadium index lives in prefs and in a local that hides the field currentIndex, so the
+		// stadium arrows leave the team, league and formation screens' index as it is.
+		int currentIndex = PlayerPrefs.GetInt("StadiumSelected", 0);
 
 		currentIndex = isRight ? currentIndex + 1 : currentIndex - 1;
 

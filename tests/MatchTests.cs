@@ -167,6 +167,39 @@ public class MatchTests : GameTest
     }
 
     [Fact]
+    public void TwoPlayersSetUpKeepsEachPlayersOwnPicks()
+    {
+        // Saved match data with player two in league 1: its panel shows league 1's team.
+        FilesOperations.SaveNextMatchData(new NextMatchData { gameMode = 2, p2TeamGroup = 1, p2Team = 5 });
+        UnityEngine.SceneManagement.SceneManager.LoadScene("2.0_Config-c#");
+        Host.Wait(1f);
+        Assert.Equal(TeamsManager.GetTeamByIndex(1, 5).teamName, Text("teamNameP2"));
+
+        // Enabled again, each arrow moves its own player's league one step.
+        SelectionMainController smc = UnityEngine.Object.FindObjectOfType<SelectionMainController>();
+        smc.enabled = false;
+        smc.enabled = true;
+        string league1 = TeamsGroupsManager.GetTeamsGroupByIndex(1).teamsGroupName;
+        Click("leagueRightArrowP2");
+        Click("leagueRightArrowP1");
+        Assert.Equal(league1, Text("leagueNameP2"));
+        Assert.Equal(league1, Text("leagueNameP1"));
+        Click("leagueLeftArrowP1");
+        Click("leagueLeftArrowP2");
+
+        // Player two confirms first; a stadium arrow leaves player one's team cursor as it was.
+        Config("leagueBtnSelectP2", "leagueBtnSelectP1");
+        int gift = GiftTeam();
+        Click(gift == 1 ? "stadLeftArrow" : "stadRightArrow");
+        Click("teamRightArrowP1");
+        Assert.Equal(TeamsManager.GetTeamByIndex(0, (gift + 1) % 8).teamName, Text("teamNameP1"));
+        Click("teamLeftArrowP1");
+        Click("btnPlay");
+        // Player two's own pick is played, not a drawn opponent.
+        Assert.Equal(gift, FilesOperations.ReadNextMatchData().p2Team);
+    }
+
+    [Fact]
     public void PenaltiesAreKickedToTheEndAndSaved()
     {
         Assert.True(Host.Click("btnPenalties"));
