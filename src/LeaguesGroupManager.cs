@@ -17,9 +17,9 @@ public class LeaguesGroupManager : MonoBehaviour {
 
 	void OnEnable () {
 		elementsArray = elementsContainer.GetComponentsInChildren<LeagueElement>();
-		// GetComponentsInChildren returns an empty array rather than null, so this is true even
-		// with no elements.
-		if (elementsArray != null) {
+		// GetComponentsInChildren returns an empty array rather than null, so only elements found
+		// count as loaded; otherwise Update gathers them once the container is active.
+		if (elementsArray.Length > 0) {
 			isLoaded = true;
 		}
 

@@ -222,9 +222,9 @@ public class MainMenuManager : MonoBehaviour {
 
         btnRoulette.onClick.RemoveListener(RoulettePanel);
         btnSpin.onClick.RemoveListener(RouletteSpinStart);
-        // These lambdas are new instances, so RemoveListener does not match the ones added in
-        // OnEnable.
-        btnTicketVideoReward.onClick.RemoveListener(() => { ShowRewardedAd(3); });
+        // The lambdas added in OnEnable are new instances that RemoveListener would not match, so
+        // their buttons' listeners are cleared.
+        btnTicketVideoReward.onClick.RemoveAllListeners();
 
         btnSeason.onClick.RemoveListener(Season);
         btnTournament.onClick.RemoveListener(Tournament);
@@ -235,8 +235,8 @@ public class MainMenuManager : MonoBehaviour {
         btnFakeMulti.onClick.RemoveListener(FakeMulti);
         btnShop.onClick.RemoveListener(GoToShop);
 
-        btnVideoReward_1.onClick.RemoveListener(() => { ShowRewardedAd(1); });
-        btnVideoReward_2.onClick.RemoveListener(() => { ShowRewardedAd(2); });
+        btnVideoReward_1.onClick.RemoveAllListeners();
+        btnVideoReward_2.onClick.RemoveAllListeners();
         btnOptions.onClick.RemoveListener(OptionsPanel);
         btnMoreGames.onClick.RemoveListener(MoreGames);
         btnRemoveAds.onClick.RemoveListener(NoAds);
@@ -401,7 +401,7 @@ public class MainMenuManager : MonoBehaviour {
     //Leagues
     void Season() {
         // An unfinished season resumes directly; an ended one with unclaimed reward loads the
-        // rewards scene, but the selector below still runs in that frame.
+        // rewards scene. Only otherwise does the selector open.
         SavedSeasonData ssd = FilesOperations.ReadSavedSeasonData();
         if (ssd != null) {
             if (!ssd.seasonEnded) {
@@ -414,6 +414,7 @@ public class MainMenuManager : MonoBehaviour {
             else if (!ssd.seasonRewardClaimed) {
                 loadingPanel.SetActive(true);
                 SceneManager.LoadScene("2.0_Rewards-c#");
+                return;
             }
         }
         GetComponent<SeasonSelector>().LoadData();

@@ -51,8 +51,8 @@ public class SeasonSelector : MonoBehaviour {
 	void OnEnable () 
 	{
 		seasonBtnPlay.onClick.AddListener(LaunchSeason);
-		// These lambdas are new delegates each time, so they cannot be removed later and every
-		// enable adds another pair.
+		// These lambdas are new delegates each time, so OnDisable clears the arrows' listeners
+		// rather than removing these.
 		seasonBtnLeft.onClick.AddListener(()=>ChangeLeagueIndex(false));
 		seasonBtnRight.onClick.AddListener(()=>ChangeLeagueIndex(true));
 		// The last chosen season is restored, but the screen is filled only when an arrow calls
@@ -62,6 +62,9 @@ public class SeasonSelector : MonoBehaviour {
 	private void OnDisable()
 	{
 		seasonBtnPlay.onClick.RemoveListener(RegisterThis);
+		seasonBtnPlay.onClick.RemoveListener(LaunchSeason);
+		seasonBtnLeft.onClick.RemoveAllListeners();
+		seasonBtnRight.onClick.RemoveAllListeners();
 	}
 	private void RegisterThis()
 	{
@@ -200,8 +203,9 @@ public class SeasonSelector : MonoBehaviour {
 		{
 			return;
 		}
-		// Only one currency is charged, soft first, in line with CheckCouldEnter.
-		if( priceVector.x > 0f)
+		// Only one currency is charged, soft first when the player has enough of it, in line with
+		// CheckCouldEnter.
+		if( priceVector.x > 0f && FilesOperations.ReadSavedPlayerData().playerSoftCoins >= priceVector.x)
 		{
 			EventManager.CallAddSoftCoins(Mathf.FloorToInt(priceVector.x) * -1);
 		} else if(priceVector.y > 0f)

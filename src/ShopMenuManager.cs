@@ -41,8 +41,8 @@ public class ShopMenuManager : MonoBehaviour {
 
 		btnMenu.onClick.AddListener(BackToMenu);
 			
-		// These lambdas are new delegates each time, so the RemoveListener calls in OnDisable do
-		// not match them.
+		// These lambdas are new delegates each time, so OnDisable clears these buttons' listeners
+		// rather than removing them.
 		btnHome.onClick.AddListener(() => ShowGroup(ShopMenuPanels.MainGroup));
 		btnGoTeams.onClick.AddListener(() => ShowGroup(ShopMenuPanels.LeaguesGroup));
 		btnGoStrategy.onClick.AddListener(() => ShowGroup(ShopMenuPanels.Strategy));
@@ -81,11 +81,11 @@ public class ShopMenuManager : MonoBehaviour {
 	void OnDisable () {
 		btnMenu.onClick.RemoveListener(BackToMenu);
 
-		btnHome.onClick.RemoveListener(() => ShowGroup(ShopMenuPanels.MainGroup));
-		btnGoTeams.onClick.RemoveListener(() => ShowGroup(ShopMenuPanels.LeaguesGroup));
-		btnGoStrategy.onClick.RemoveListener(() => ShowGroup(ShopMenuPanels.Strategy));
-		btnGoGold.onClick.RemoveListener(() => ShowGroup(ShopMenuPanels.Gold));
-		btnGoMoney.onClick.RemoveListener(() => ShowGroup(ShopMenuPanels.Money));
+		btnHome.onClick.RemoveAllListeners();
+		btnGoTeams.onClick.RemoveAllListeners();
+		btnGoStrategy.onClick.RemoveAllListeners();
+		btnGoGold.onClick.RemoveAllListeners();
+		btnGoMoney.onClick.RemoveAllListeners();
 
 		EventManager.OnLoadPanel -= ShowGroup;
 		EventManager.OnTeamUpgradeSelected -= ShowTeamUpgradePanel;

@@ -405,6 +405,28 @@ public class ModesTests : GameTest
     }
 
     [Fact]
+    public void SeasonSelector_EntryPaidInHardCoinsWhenTheSoftOnesFallShort()
+    {
+        TeamsGroup league = TeamsGroupsManager.GetTeamsGroupByIndex(0);
+        Vector3 price = league.teamsLeagueShopPrice;
+        league.teamsLeagueShopPrice = new Vector3(1000f, 5f, 0f);
+        try
+        {
+            EventManager.CallAddSoftCoins(-7000);
+            Click("btnSeason");
+            Host.Wait(2f);
+            Click("seasonBtnPlay");
+            Host.Wait(1f);
+            Assert.Equal(500, Coins());
+            Assert.Equal(0, FilesOperations.ReadSavedPlayerData().playerHardCoins);
+        }
+        finally
+        {
+            league.teamsLeagueShopPrice = price;
+        }
+    }
+
+    [Fact]
     public void SeasonRound_OtherFixturesSimulatedAndPointsCounted()
     {
         StartSeason();

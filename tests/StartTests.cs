@@ -165,4 +165,27 @@ public class StartTests : GameTest
         Assert.Equal(StartCoins + 3 * sc, Player().playerSoftCoins);
         Assert.Equal(5 + hc, Player().playerHardCoins);
     }
+
+    [Fact]
+    public void MenuEnabledAgainAnswersEachTapOnce()
+    {
+        Launch();
+        Click("btnSeason");
+        Host.Wait(2f);
+        GameObject menu = Host.Find("MainMenuManager");
+        menu.SetActive(false);
+        menu.SetActive(true);
+        Host.Click("btnOptions");
+        Click("btnVideoReward_1");
+        Host.Wait(0.5f);
+        // One step right of two leagues, then back to league 0 and its 1,000 entry paid once.
+        Click("seasonBtnRight");
+        Host.Wait(1f);
+        Assert.Equal(1, PlayerPrefs.GetInt("LastSeasonSelected", 0));
+        Click("seasonBtnLeft");
+        Host.Wait(1f);
+        Click("seasonBtnPlay");
+        Host.Wait(0.5f);
+        Assert.Equal(StartCoins + GlobalConfiguration.videoScRewardAmount - 1000, Player().playerSoftCoins);
+    }
 }
