@@ -18,6 +18,7 @@ public class FxManager : MonoBehaviour
 	AudioSource myAudioSource;
 	GameObject cam;
 	GameObject[] tmpFireGroups;
+	bool sidesSwapped;
 
 	void Awake ()
 	{
@@ -37,8 +38,9 @@ public class FxManager : MonoBehaviour
 		NextMatchData nmd = FilesOperations.ReadNextMatchData ();
 		// When playing away in game mode 3, the player and opponent effects swap so each plays at
 		// the right end.
-		if (nmd.gameMode == 3 && nmd.isHome != 1) {
-			// Invert
+		if (nmd.gameMode == 3 && nmd.isHome != 1 && !sidesSwapped) {
+			// Invert, once: enabled again, the sides stay swapped
+			sidesSwapped = true;
 			var a = opponentGoalExplosion;
 			opponentGoalExplosion = playerGoalExplosion;
 			playerGoalExplosion = a;
@@ -84,25 +86,25 @@ public class FxManager : MonoBehaviour
 		} else {
 			opponentGoalExplosion.Play ();
 		}
-		// Shared field read by FxFireDelayed and HideFireGroups; a second goal before they finish
-		// makes them use the newer side.
-		tmpFireGroups = isPlayerOne ? fxGoalP1Groups : fxGoalP2Groups;
-		StartCoroutine (FxFireDelayed ());
+		// Each goal's sequence shows and hides its own side's groups, so a second goal can't leave
+		// the first side's groups on.
+		StartCoroutine (FxFireDelayed (isPlayerOne ? fxGoalP1Groups : fxGoalP2Groups));
 	}
 
-	IEnumerator FxFireDelayed ()
+	IEnumerator FxFireDelayed (GameObject[] fireGroups)
 	{
-		for (int i = 0; i < tmpFireGroups.Length; i++) {
-			tmpFireGroups [i].SetActive (true);
+		for (int i = 0; i < fireGroups.Length; i++) {
+			fireGroups [i].SetActive (true);
 			yield return new WaitForSeconds (1f);
 		}
 		// Everything turns off five seconds after the last group is shown.
-		Invoke ("HideFireGroups", 5f);
+		yield return new WaitForSeconds (5f);
+		HideFireGroups (fireGroups);
 	}
 
-	void HideFireGroups ()
+	void HideFireGroups (GameObject[] fireGroups)
 	{
-		foreach (var f in tmpFireGroups)
+		foreach (var f in fireGroups)
 			f.SetActive (false);
 	}
 

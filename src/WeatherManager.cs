@@ -25,7 +25,7 @@ public class WeatherManager : MonoBehaviour
 	{
 		// Random.Range with ints excludes 100, so about weatherFxProbability percent of matches
 		// get weather.
-		if (Random.Range (0, 100) > weatherFxProbability)
+		if (Random.Range (0, 100) >= weatherFxProbability)
 			return;
 		
 		selectedIndex = Random.Range (0, weatherFx.Count);
