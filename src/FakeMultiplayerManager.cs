@@ -113,7 +113,13 @@ public class FakeMultiplayerManager : MonoBehaviour {
                 }
             }
         }
-        RandomSelection();
+        // With no one left, the player is told there are no rivals, as when no scores load.
+        if (finalUsers.Count > 0)
+            RandomSelection();
+        else {
+            EventManager.CallShowMessage(SentencesReader.instance.Translation(238), SentencesReader.instance.Translation(239));
+            StartCoroutine(BackToMenu());
+        }
     }
 
     void RandomSelection() {

@@ -213,6 +213,8 @@ public class GlobalGameManager : MonoBehaviour
             goalHappened = false;
             shootHappened = false;
             gameIsFinished = false;
+            // The last match's turn is not carried over: player one kicks off.
+            round = 0;
 
             playerGoals = 0;
             opponentGoals = 0;
@@ -375,8 +377,9 @@ public class GlobalGameManager : MonoBehaviour
         EventManager.OnIntroEnds -= IntroEnds;
 
         btnChangeFormation.onClick.RemoveListener(ShowFormationPopUp);
-        btnLeftArrow.onClick.RemoveListener(() => ShowNextFormation(false));
-        btnRightArrow.onClick.RemoveListener(() => ShowNextFormation(true));
+        // The arrows' listeners are lambdas, which RemoveListener can't match, so all are removed.
+        btnLeftArrow.onClick.RemoveAllListeners();
+        btnRightArrow.onClick.RemoveAllListeners();
         btnApplyFormation.onClick.RemoveListener(ApplyFormation);
         btnCloseFormationGroup.onClick.RemoveListener(CloseFormationGroup);
 
@@ -422,7 +425,7 @@ public class GlobalGameManager : MonoBehaviour
         {
             cTime += Time.deltaTime;
             yield return new WaitForEndOfFrame();
-            multiAlertLabel.text = SentencesReader.instance.Translation(242).Replace("#VAR#", Mathf.FloorToInt(5.0f - cTime).ToString());
+            multiAlertLabel.text = SentencesReader.instance.Translation(242).Replace("#VAR#", Mathf.FloorToInt(30.0f - cTime).ToString());
         }
 
         if (GlobalConfiguration.CheckInternetConnection())
@@ -1371,7 +1374,6 @@ public class GlobalGameManager : MonoBehaviour
                 {
                     spd.spWon++;
                     FilesOperations.SetLastModeEnded(GameTypes.FakeMulti);
-                    FilesOperations.SavePlayerData(spd);
                 }
                 else if (p2Wins)
                 {
@@ -1382,9 +1384,10 @@ public class GlobalGameManager : MonoBehaviour
                 {
                     spd.spDraw++;
                 }
+                FilesOperations.SavePlayerData(spd);
 
-                // Mode 6 returns before the shared save below. Player data is saved only on its
-                // win path, and the scene changes after a delay with no result panel.
+                // Mode 6 returns before the shared save below, so its player data is saved just
+                // above, and the scene changes after a delay with no result panel.
                 StartCoroutine(WaitForMultiToFinish());
                 return;
         }
@@ -1721,7 +1724,7 @@ public class GlobalGameManager : MonoBehaviour
         StartCoroutine(referee.LaunchAnimation(false));
 
         // Waits for side readiness, then for the referee, before the turn resumes.
-        while (!isPlayerReady && !isOpponentReady)
+        while (!isPlayerReady || !isOpponentReady)
         {
             yield return new WaitForEndOfFrame();
         }
@@ -1765,6 +1768,9 @@ public class GlobalGameManager : MonoBehaviour
         // A side that has run out of caps forfeits 3-0.
         playerGoals = isPlayerOne ? 0 : 3;
         opponentGoals = isPlayerOne ? 3 : 0;
+        playerGoalsLabel.text = playerGoals.ToString();
+        opponentGoalsLabel.text = opponentGoals.ToString();
+        gameIsFinished = true;
         StartCoroutine(WaitBeforeFinish());
     }
 

@@ -44,7 +44,7 @@ public class OpponentUnitController : MonoBehaviour {
 
 	void OnEnable()
 	{
-		EventManager.OnNoFoulsRuleActive -= ActivateFoulsLeds;
+		EventManager.OnNoFoulsRuleActive += ActivateFoulsLeds;
 	}
 	void Start () {
 		// Tinting and foul setup only apply when both teams are in the same group.
@@ -73,8 +73,9 @@ public class OpponentUnitController : MonoBehaviour {
 		// A unitIndex of 0 is clamped to slot 0, so the lookup never uses index -1.
 		playerIndex = (unitIndex - 1) < 0 ? 0 : (unitIndex - 1);
 		// A piece already recorded as sent off returns to the bench when the rule is activated
-		// again.
-		if (GlobalConfiguration.offCapsPlayerTwo [playerIndex] == 1) {
+		// again. A piece not yet numbered (the rule's event comes from GlobalGameManager's Awake,
+		// before OpponentAI numbers them) has no slot of its own, and is left for Start.
+		if (unitIndex > 0 && GlobalConfiguration.offCapsPlayerTwo [playerIndex] == 1) {
 			Transform newPosition = matchData.isHome == 1 ? offPositionsRight.GetChild (GlobalConfiguration.totalOffCapsPlayerTwo) : offPositionsLeft.GetChild (GlobalConfiguration.totalOffCapsPlayerTwo);
 			iTween.MoveTo (gameObject, iTween.Hash ("delay", 1.5f, "time", 1.8f, "position", newPosition, "easeType", iTween.EaseType.linear));
 		}

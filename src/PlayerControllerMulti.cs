@@ -282,8 +282,8 @@ public class PlayerControllerMulti : NetworkBehaviour
         
         Vector3 forceApplied = shootDirectionVector * pwr * -1;
 
-        // Team power scales the force, e.g. p1TeamPower 25 gives ×1.5.
-        forceApplied = forceApplied * (1 + GlobalGameManager.p1TeamPower / 50.0f);
+        // The piece's own team power scales the force, e.g. a power of 25 gives ×1.5.
+        forceApplied = forceApplied * (1 + (gameObject.tag == "Player_2" ? GlobalGameManager.p2TeamPower : GlobalGameManager.p1TeamPower) / 50.0f);
 
         // Impulses of 40 or more are cut by 15%. So 41 becomes 34.85, while 39 stays 39.
         if(forceApplied.magnitude >= 40)
@@ -312,8 +312,8 @@ public class PlayerControllerMulti : NetworkBehaviour
     }
 
     /// <summary>
-    /// Only the first trigger entry schedules anything. The flag is cleared only by OutOfHere and
-    /// OutOfPlayer2Goal.
+    /// Only the first goal-trigger entry schedules anything. The flag is cleared by OutOfHere and
+    /// OutOfPlayer2Goal, and at once when the trigger is not a goal.
     /// </summary>
     private void OnTriggerEnter(Collider other)
     {
@@ -332,6 +332,7 @@ public class PlayerControllerMulti : NetworkBehaviour
                 Invoke("OutOfHere", 0.5f);
                 break;
             default:
+                isComingOutOfGoal = false;
                 break;
         }
     }

@@ -22,7 +22,8 @@ public class Referee : MonoBehaviour
 	Vector3 refereeOriginalPosition;
 	Vector3 refereeCenterPosition;
 	/// <summary>
-	/// animComplete is set true only by AnimComplete, when the iTween path ends.
+	/// animComplete is set true by AnimComplete, when the iTween path ends, or by FoulOut when the
+	/// game is over and no path runs.
 	/// </summary>
 	bool toCenter, animComplete;
 
@@ -186,9 +187,11 @@ public class Referee : MonoBehaviour
 	//method called if the score is a FOUL OUT situation
 	public void FoulOut ()
 	{
-		//avoids the referee a last-minute movement
-		if (GlobalGameManager.gameIsFinished)
+		//avoids the referee a last-minute movement, and lets LaunchAnimation end without it
+		if (GlobalGameManager.gameIsFinished) {
+			animComplete = true;
 			return;
+		}
 
 		//updates the referee moves
 		refEnds = false;

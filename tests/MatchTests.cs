@@ -132,10 +132,12 @@ public class MatchTests : GameTest
     [Fact]
     public void TwoPlayersBothShootAndNoCpuPlays()
     {
+        // Player two plays another team held, upgraded three times: of another power.
+        FilesOperations.SaveTeamData(new TeamData { isPurchased = true, currentStatsEvoIndex = 2 }, 0, (GiftTeam() + 1) % 8);
         Assert.True(Host.Click("btnTwoPlayers"));
         Host.Wait(1f);
         // Player one keeps the first formation (2-2); player two goes left to the other one held (1-2-1).
-        Config("leagueBtnSelectP1", "teamBtnFormationP1", "leagueBtnSelectP2", "teamBtnFormationP2", "formLeftArrowP2");
+        Config("leagueBtnSelectP1", "teamBtnFormationP1", "leagueBtnSelectP2", "teamRightArrowP2", "teamBtnFormationP2", "formLeftArrowP2");
         Assert.Equal("1-2-1", Text("formNameP2"));
         Config("btnPlay");
         Host.Wait(1f);
@@ -148,6 +150,7 @@ public class MatchTests : GameTest
         InFormation("Player", 0, 1);
         InFormation("SecondPlayer", 4, -1);
         Shoot("Player4", Pos("Ball"));
+        float v1 = Host.Find("Player4").GetComponent<Rigidbody>().velocity.magnitude;
         Assert.True(WaitFor(() => GlobalGameManager.opponentsTurn && !GlobalGameManager.isChangingTurn, 6f));
         // Player one's pieces can't move on player two's turn.
         Vector3 p1 = Pos("Player2");
@@ -155,6 +158,10 @@ public class MatchTests : GameTest
         Assert.Equal(p1, Pos("Player2"));
         Vector3 p2 = Pos("SecondPlayer4");
         Shoot("SecondPlayer4", Pos("Ball"));
+        // The same pull shoots with each side's own team power.
+        float v2 = Host.Find("SecondPlayer4").GetComponent<Rigidbody>().velocity.magnitude;
+        Assert.NotEqual(GlobalGameManager.p1TeamPower, GlobalGameManager.p2TeamPower);
+        Assert.Equal((1 + GlobalGameManager.p2TeamPower / 50f) / (1 + GlobalGameManager.p1TeamPower / 50f), v2 / v1, 3);
         Host.Wait(0.3f);
         Assert.NotEqual(p2, Pos("SecondPlayer4"));
 
@@ -390,5 +397,60 @@ public class MatchTests : GameTest
         Host.Wait(4f);
         Assert.True(Pos(off.name).y < PitchBuilder.CenterY - PitchBuilder.HalfWidth);
         Assert.Contains(1, GlobalConfiguration.offCapsPlayerTwo);
+    }
+
+    [Fact]
+    public void ASideOutOfCapsEndsTheMatchOnceWithTheForfeit()
+    {
+        ToQuickMatch();
+        // As the CPU's fifth piece sent off reports it.
+        Match().NoMoreCapsOnTeam(false);
+        Assert.True(GlobalGameManager.gameIsFinished);
+        Assert.True(WaitFor(() => Active("gameResultLocker"), 3f));
+        Assert.Equal("3", Text("playerGoalsLabel"));
+        Assert.Equal(1, Player().spWon);
+    }
+
+    [Fact]
+    public void AQuitDuringAFoulRestartStillEndsTheRestart()
+    {
+        ToQuickMatch();
+        Assert.True(WaitFor(PlayerTurn, 20f), Flags());
+        Shoot("Player4", Pos("Ball"));
+        EventManager.CallFoul(true);
+        Host.Wait(1f);
+        Click("btnPause");
+        Click("btnMenu");
+        Click("btnConfirmMenu");
+        Referee referee = Host.Find("Referee").GetComponent<Referee>();
+        Assert.True(WaitFor(() => !Match().anyFoul && referee.refEnds, 10f));
+    }
+
+    [Fact]
+    public void APieceThatCrossedAnotherTriggerIsStillPushedOutOfTheGoal()
+    {
+        ToQuickMatch();
+        Assert.True(WaitFor(PlayerTurn, 20f), Flags());
+        // A trigger zone on the pitch, such as RuleOne's, that the piece passes first.
+        GameObject zone = new GameObject("Zone");
+        zone.AddComponent<BoxCollider>().isTrigger = true;
+        zone.transform.position = Pos("Player1");
+        Host.Wait(0.1f);
+        Host.Find("Player1").transform.position = Pos("PlayerGoal");
+        Host.Wait(0.6f);
+        Assert.True(Host.Find("Player1").GetComponent<Rigidbody>().velocity.x > 0f);
+    }
+
+    [Fact]
+    public void NoFoulsShowsTheCpuFoulLedsAgainstAnotherLeague()
+    {
+        NextMatchData nmd = FilesOperations.ReadNextMatchData();
+        nmd.gameMode = 1;
+        nmd.gr = GameRules.NoFouls;
+        nmd.p2TeamGroup = 1;
+        FilesOperations.SaveNextMatchData(nmd);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("2.0_Game-c#");
+        Host.Wait(0.5f);
+        Assert.True(Host.Find("Opponent1").GetComponent<OpponentUnitController>().foulsParent.activeSelf);
     }
 }

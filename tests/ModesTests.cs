@@ -557,9 +557,32 @@ public class ModesTests : GameTest
         PickTeam("2.0_FakeMultiplayer-c#");
         Assert.Equal(StartCoins, Coins());
         Host.Wait(14f);
+        // On a device the connection drops: the way back counts down its 30 seconds.
+        EngineHost.Platform = RuntimePlatform.Android;
+        EngineHost.Reachability = NetworkReachability.NotReachable;
+        Host.Wait(0.5f);
+        Assert.Equal(Say(242).Replace("#VAR#", "29"), Text("multiAlertLabel"));
+        EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+        Host.Wait(0.1f);
         Quit();
         Scene("2.0_Menu-c#");
+        Assert.Equal(1, FilesOperations.ReadSavedPlayerData().spLose);
         Assert.Equal(Say(247), Text("descLabel"));
         Assert.True(Host.Find("MultiplayerSelectorPanel").activeInHierarchy);
+    }
+
+    [Fact]
+    public void Multiplayer_OnlyThePlayerOnTheLeaderboardsMeansNoRivals()
+    {
+        foreach (string board in new[] { "Goaler", "Defender", "Leagues", "Tournaments" })
+            EasyMobile.GameServices.ReportScore(10, board);
+        Click("btnFakeMulti");
+        Click("btnFreeMulti");
+        EngineHost.Platform = RuntimePlatform.Android;
+        // Seeded so the page asked for starts at the top, where only the player stands.
+        UnityEngine.Random.InitState(3);
+        PickTeam("2.0_FakeMultiplayer-c#");
+        Host.Wait(3f);
+        Scene("2.0_Menu-c#");
     }
 }

@@ -117,6 +117,9 @@ public static class PitchBuilder
             cpu.offPositionsRight = benchRight;
             cpu.hitFx = Host.Obj("hitFx", cpu.gameObject);
             cpu.hitFx.AddComponent<ParticleSystem>();
+            // The foul LEDs, shown only under the no-fouls rule.
+            cpu.foulsParent = Host.Obj("foulsParent", cpu.gameObject);
+            cpu.foulsParent.SetActive(false);
         }
 
         MatchUI(referee, basket, stadObject, penalties);

@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform
     {
-        OSXEditor, WindowsEditor
+        OSXEditor, WindowsEditor, Android
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
