@@ -126,6 +126,16 @@ public class ModesTests : GameTest
         PickTeam("2.0_Season-c#");
     }
 
+    /// <summary>An ended, unclaimed season SSD: the Season button opens its rewards.</summary>
+    static void ToSeasonRewards(SavedSeasonData ssd)
+    {
+        FilesOperations.SaveSavedSeasonData(ssd);
+        FilesOperations.SetLastModeEnded(GameTypes.Season);
+        Click("btnSeason");
+        Host.Wait(2f);
+        Scene("2.0_Rewards-c#");
+    }
+
     static void PlayRound()
     {
         ShortClock();
@@ -559,18 +569,14 @@ public class ModesTests : GameTest
         order.Insert(position, player);
         List<TeamTableData> table = order.Select((t, row) => new TeamTableData { teamIndex = t, points = 30 - 3 * row, win = 10 - row }).ToList();
         FilesOperations.SaveTeamTableData(table);
-        FilesOperations.SaveSavedSeasonData(new SavedSeasonData
-        {
-            seasonEnded = true, seasonTeamGroup = 0, seasonTeamPlayer = player, seasonTeamWinner = table[0].teamIndex
-        });
-        FilesOperations.SetLastModeEnded(GameTypes.Season);
         NextMatchData nmd = FilesOperations.ReadNextMatchData();
         nmd.p1Team = player;
         FilesOperations.SaveNextMatchData(nmd);
 
-        Click("btnSeason");
-        Host.Wait(2f);
-        Scene("2.0_Rewards-c#");
+        ToSeasonRewards(new SavedSeasonData
+        {
+            seasonEnded = true, seasonTeamGroup = 0, seasonTeamPlayer = player, seasonTeamWinner = table[0].teamIndex
+        });
         Assert.Equal(prize, Text("SeasonPrize"));
         Assert.Equal(position, FilesOperations.ReadSeasonRecords(0).seasonFinalPosition);
         Assert.Equal(Say(173).Replace("#VAR#", (position + 1).ToString()), Text("SeasonMessage"));
@@ -583,17 +589,13 @@ public class ModesTests : GameTest
     [Fact]
     public void SeasonRewards_TheSeasonsGroupAfterAMatchInAnotherLeague()
     {
-        FilesOperations.SaveSavedSeasonData(new SavedSeasonData
-        {
-            seasonEnded = true, seasonTeamGroup = 0, seasonTeamPlayer = GiftTeam(), seasonTeamWinner = GiftTeam()
-        });
-        FilesOperations.SetLastModeEnded(GameTypes.Season);
         NextMatchData nmd = FilesOperations.ReadNextMatchData();
         nmd.p1TeamGroup = 1;
         FilesOperations.SaveNextMatchData(nmd);
-        Click("btnSeason");
-        Host.Wait(2f);
-        Scene("2.0_Rewards-c#");
+        ToSeasonRewards(new SavedSeasonData
+        {
+            seasonEnded = true, seasonTeamGroup = 0, seasonTeamPlayer = GiftTeam(), seasonTeamWinner = GiftTeam()
+        });
         Assert.Equal(Say(172), Text("SeasonMessage"));
         Assert.True(Host.Find("tglSeasonWinner").GetComponent<Toggle>().isOn);
     }
@@ -602,11 +604,7 @@ public class ModesTests : GameTest
     public void SeasonRewards_ASeasonSavedWithoutItsGroupAddsToThatGroupsRecords()
     {
         FilesOperations.SaveSeasonRecords(0, new SeasonRecords { seasonTimes = 2, winMatches = 20 });
-        FilesOperations.SaveSavedSeasonData(new SavedSeasonData { seasonEnded = true, seasonTeamPlayer = GiftTeam(), seasonTeamWinner = GiftTeam() });
-        FilesOperations.SetLastModeEnded(GameTypes.Season);
-        Click("btnSeason");
-        Host.Wait(2f);
-        Scene("2.0_Rewards-c#");
+        ToSeasonRewards(new SavedSeasonData { seasonEnded = true, seasonTeamPlayer = GiftTeam(), seasonTeamWinner = GiftTeam() });
         SeasonRecords sr = FilesOperations.ReadSeasonRecords(0);
         Assert.Equal(3, sr.seasonTimes);
         Assert.Equal(20, sr.winMatches);
