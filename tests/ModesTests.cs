@@ -434,7 +434,7 @@ public class ModesTests : GameTest
             Click("seasonBtnPlay");
             Host.Wait(1f);
             Assert.Equal(500, Coins());
-            Assert.Equal(0, FilesOperations.ReadSavedPlayerData().playerHardCoins);
+            Assert.Equal(0, Player().playerHardCoins);
         }
         finally
         {
@@ -627,7 +627,7 @@ public class ModesTests : GameTest
         Host.Wait(0.1f);
         Quit();
         Scene("2.0_Menu-c#");
-        Assert.Equal(1, FilesOperations.ReadSavedPlayerData().spLose);
+        Assert.Equal(1, Player().spLose);
         Assert.Equal(Say(247), Text("descLabel"));
         Assert.True(Host.Find("MultiplayerSelectorPanel").activeInHierarchy);
     }
